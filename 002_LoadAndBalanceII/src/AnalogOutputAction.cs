@@ -1,0 +1,7 @@
+namespace LoadAndBalanceII
+{
+    /// <summary>
+    /// Direct is the default, value zero, for an uninitialised field.
+    /// </summary>
+    internal enum AnalogOutputAction { Direct, Reverse };
+}

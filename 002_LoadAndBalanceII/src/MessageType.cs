@@ -1,0 +1,7 @@
+namespace LoadAndBalanceII
+{
+    /// <summary>
+    /// BadComMsg is a third kind beside read and write messages.
+    /// </summary>
+    internal enum MessageType {ReadMessage,WriteMessage,BadComMsg}
+}
