@@ -270,8 +270,8 @@ namespace Insight
             else
                 test = ".";
 
-            defDirectory = new DirectoryInfo(test + "\\Protocol");
-            dsDirectory = new DirectoryInfo(test + "\\Datasheets");
+            defDirectory = new DirectoryInfo(Path.Combine(test, "Protocol"));
+            dsDirectory = new DirectoryInfo(Path.Combine(test, "Datasheets"));
             updateDirectory = new DirectoryInfo(Environment.CurrentDirectory);
             // The working directory is changed after updateDirectory captures the launch
             // directory, so the updater is still found there.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using BACnet.BACnetEnums;
+using static BACnet.BACnetEnums;
 
 namespace Insight
 {
@@ -19,7 +19,7 @@ namespace Insight
         ObdavioBACnetObjectInstance objInst;
         BACNET_PROPERTY_ID propId;
         UInt32 arrayIdx;
-        public ObdavioErrorCode errorCode = ObdavioErrorCode.OK;
+        public ObdavioErrorCode errorCode = ObdavioErrorCode.NO_ERR;
         public BACNET_APPLICATION_TAG dataType;
 
         public ObdavioReadProperty(ObdavioBACnetObjectInstance objInst, BACNET_PROPERTY_ID propId) :
@@ -64,7 +64,7 @@ namespace Insight
             // callers can inspect them after an exception.
             errorCode = (ObdavioErrorCode)BitConverter.ToUInt16(payload, 0);
             dataType = (BACNET_APPLICATION_TAG)payload[2];
-            if (errorCode != ObdavioErrorCode.OK)
+            if (errorCode != ObdavioErrorCode.NO_ERR)
                 throw new TCSbusException("Read property error: " + errorCode.ToString(), errorCode);
             switch (dataType)
             {

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using BACnet.BACnetEnums;
+using static BACnet.BACnetEnums;
 
 namespace Insight
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using BACnet.BACnetEnums;
+using static BACnet.BACnetEnums;
 
 namespace Insight
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
-using BACnet.BACnetEnums;
+using static BACnet.BACnetEnums;
 using System.ComponentModel;
 using System.Diagnostics;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO.Ports;
-using LoadAndBalance;
 using LoadAndBalanceII;
 
 namespace Insight
