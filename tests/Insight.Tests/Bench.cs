@@ -1,0 +1,124 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Insight.Tests
+{
+    /// <summary>
+    /// The program as a user starts it: a fresh working folder (Datasheets/, Protocol/), the device
+    /// stand-in playing controllers on a pseudo-terminal linked there as COM5, and the main window.
+    /// </summary>
+    internal sealed class Bench : IDisposable
+    {
+        public static readonly string Root = FindRoot();
+        public readonly string Folder;
+        public readonly IForm Form;
+        private readonly Process device;
+        private readonly string oldFolder = Directory.GetCurrentDirectory();
+
+        public Bench(params string[] controllers)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "insight-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(Folder, "Datasheets"));
+            Directory.CreateDirectory(Path.Combine(Folder, "Protocol"));
+            string args = Path.Combine(Root, "stubs", "device.py") + " --link " + Path.Combine(Folder, "COM5")
+                + " --link " + Path.Combine(Folder, "Protocol", "COM5")
+                + string.Concat(controllers.Select(c => " --controller " + c));
+            device = Process.Start(new ProcessStartInfo("python3", args) { UseShellExecute = false, RedirectStandardOutput = true });
+            device.StandardOutput.ReadLine();
+            Directory.SetCurrentDirectory(Folder);
+            Form = new IForm();
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Puts the test's own data sheet (.ds) or protocol (.rtf) where the program looks for it.
+        /// </summary>
+        public string Provide(string file)
+        {
+            string target = Path.Combine(Folder, file.EndsWith(".ds") ? "Datasheets" : "Protocol", file);
+            File.Copy(Path.Combine(Root, "tests", "Insight.Tests", "Data", file), target);
+            return target;
+        }
+
+        public T Find<T>(string name) where T : Control
+        {
+            return (T)Form.Controls.Find(name, true).Single();
+        }
+
+        public ToolStripMenuItem Menu(string name)
+        {
+            return Items(Find<MenuStrip>("mainStrip").Items).Single(i => i.Name == name);
+        }
+
+        private static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
+        {
+            foreach (var item in items.OfType<ToolStripMenuItem>())
+            {
+                yield return item;
+                foreach (var inner in Items(item.DropDownItems))
+                    yield return inner;
+            }
+        }
+
+        /// <summary>
+        /// Runs the window's message loop until done() holds, failing after the timeout.
+        /// </summary>
+        public void Pump(Func<bool> done, int seconds = 20)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (watch.Elapsed.TotalSeconds > seconds)
+                    throw new TimeoutException("The window did not get there in " + seconds + " s");
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        /// <summary>
+        /// Opens COM5 on the Port tab, as a user picks it.
+        /// </summary>
+        public void OpenPort()
+        {
+            Find<GroupBox>("portGB").Controls.OfType<RadioButton>().Single(r => r.Text == "COM5").Checked = true;
+            Find<Button>("openPortBtn").PerformClick();
+            Assert.Equal("Serial Port is Open", Find<Label>("portStatus").Text);
+        }
+
+        /// <summary>
+        /// Polls from the given address with a short timeout until the scan ends.
+        /// </summary>
+        public void Poll(int from)
+        {
+            Find<TabControl>("NetTabs").SelectedTab = Find<TabPage>("pollTab");
+            Find<TextBox>("pollStartAddr").Text = from.ToString();
+            Find<TextBox>("timerInterval").Text = "20";
+            Find<Button>("pollBtn").PerformClick();
+            Pump(() => Menu("controllerTSMI").DropDownItems.Count > 0, 60);
+        }
+
+        public void Dispose()
+        {
+            Form.Close();
+            Form.Dispose();
+            Directory.SetCurrentDirectory(oldFolder);
+            if (!device.HasExited)
+                device.Kill();
+            device.WaitForExit();
+        }
+
+        private static string FindRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Insight.csproj")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+    }
+}
