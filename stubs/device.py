@@ -100,12 +100,12 @@ class Controller:
                 return reply(self.read(letter.upper(), int(rest, 16)))
             if len(rest) == 8 and letter.isupper():
                 self.write(letter, int(rest[:4], 16), int(rest[4:], 16))
-                return reply("")
+                return "A\r"
             if letter.islower():
                 return reply(self.extended.get(letter.upper() + rest, "00000000"))
             if len(rest) > 8:
                 self.extended[letter + rest[:-8]] = rest[-8:]
-                return reply("")
+                return "A\r"
         except ValueError:
             return "N07\r"
         return "N01\r"

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -17,6 +19,12 @@ namespace Insight.Tests
         public static readonly string Root = FindRoot();
         public readonly string Folder;
         public readonly IForm Form;
+        /// <summary>
+        /// The texts of the message boxes the program showed, each answered with Answer.
+        /// </summary>
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.No;
+        private readonly System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Process device;
         private readonly string oldFolder = Directory.GetCurrentDirectory();
 
@@ -31,6 +39,8 @@ namespace Insight.Tests
             device = Process.Start(new ProcessStartInfo("python3", args) { UseShellExecute = false, RedirectStandardOutput = true });
             device.StandardOutput.ReadLine();
             Directory.SetCurrentDirectory(Folder);
+            answerer.Tick += AnswerMessageBoxes;
+            answerer.Start();
             Form = new IForm();
             Form.Show();
             Application.DoEvents();
@@ -99,12 +109,24 @@ namespace Insight.Tests
             Find<TabControl>("NetTabs").SelectedTab = Find<TabPage>("pollTab");
             Find<TextBox>("pollStartAddr").Text = from.ToString();
             Find<TextBox>("timerInterval").Text = "20";
+            // The scan's end rebuilds the Controllers menu.
+            Menu("controllerTSMI").DropDownItems.Clear();
             Find<Button>("pollBtn").PerformClick();
             Pump(() => Menu("controllerTSMI").DropDownItems.Count > 0, 60);
         }
 
+        private void AnswerMessageBoxes(object sender, EventArgs e)
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+            {
+                Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                box.DialogResult = Answer;
+            }
+        }
+
         public void Dispose()
         {
+            answerer.Dispose();
             Form.Close();
             Form.Dispose();
             Directory.SetCurrentDirectory(oldFolder);
