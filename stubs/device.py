@@ -8,7 +8,7 @@ answers the ASCII protocol from a table of 16-bit words per parameter and positi
 change. Run with LD_PRELOAD=libptyserial.so in the program (ptyserial.c) so that Mono can open
 the pseudo-terminal.
 
-    device.py --link COM5 --controller 0A:4020:1014 --controller 0C:SZ1025B:0310
+    device.py --link COM5 --controller 0A:4020:1014 --controller 0C:SZ1025B:0310 --word 0A:A:0=81F4
 """
 import argparse
 import datetime
@@ -137,11 +137,18 @@ def main():
     parser.add_argument("--link", action="append", default=[], help="path to link to the line")
     parser.add_argument("--controller", action="append", default=[],
                         help="ADDRESS(hex):MODEL:VERSION(4 digits)")
+    parser.add_argument("--word", action="append", default=[],
+                        help="a starting value: ADDRESS(hex):PARAMETER:POSITION=WORD(hex)")
     args = parser.parse_args()
     controllers = []
     for spec in args.controller:
         address, model, version = spec.split(":")
         controllers.append(Controller(int(address, 16), model, version))
+    for spec in args.word:
+        place, value = spec.split("=")
+        address, letter, pos = place.split(":")
+        controller = next(c for c in controllers if c.address == int(address, 16))
+        controller.write(letter.upper(), 1 << int(pos), int(value, 16))
     line = Line(controllers)
 
     master, slave = os.openpty()

@@ -574,6 +574,9 @@ namespace Insight
             {
                 return;
             }
+            // Only another page's paint stops a transfer: Mono also repaints the page whose
+            // transfer is running, when its buttons are disabled.
+            bool otherPage = currPD != sender;
             currPD = (ProgramDisplay)sender;
 
             if (!(currPD.isBeingRead()))
@@ -587,7 +590,7 @@ namespace Insight
                 serialPort1.DiscardOutBuffer();
             }
 
-            if (msgTimer.Enabled)
+            if (msgTimer.Enabled && otherPage)
             {
                 msgTimer.Enabled = false;
                 for (int i = 0; i < readButton.Length; i++)

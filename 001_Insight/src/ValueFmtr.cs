@@ -70,10 +70,15 @@ namespace Insight
         }
 
         /// <summary>
-        /// A time word (minutes since midnight plus 0x8000, in hex) as "hh:mm".
+        /// A time word (minutes since midnight plus 0x8000, in hex) as "hh:mm"; no data gives an
+        /// empty time, as the schedule tab blanks its fields before a read.
         /// </summary>
         public string getTime(string data)
         {
+            if (data.Trim().Equals(""))
+            {
+                return "";
+            }
             int minutes = int.Parse(data.Trim(), NumberStyles.HexNumber) & 0x7FFF;
             return (minutes / 60).ToString("00") + ":" + (minutes % 60).ToString("00");
         }

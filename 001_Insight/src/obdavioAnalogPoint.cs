@@ -66,9 +66,9 @@ namespace Insight
         public override void setRawData(String rawData)
         {
             setRawData(rawData, false);
-            // Adds 0.0007 before truncating to four decimals, so a value like 1.24999 becomes
-            // 1.2506 and then rounds to 1.251 instead of 1.25.
-            yData = Math.Truncate((yData  + 0.0007) * 10000.0f) / 10000.0f;
+            // Adds 0.00007 before truncating to four decimals, so a value like 1.24999 becomes
+            // 1.2500 and then rounds to 1.25.
+            yData = Math.Truncate((yData  + 0.00007) * 10000.0f) / 10000.0f;
             yData = Math.Round(yData, 3); // Sometimes the number of decimal places on the info screen is wrong leading to strange values.  This cleans it up.
             // The label is rebuilt on every reading, as name, value, then unit.
             this.Text = textString + ": " + yData.ToString() + "  " + unitString;

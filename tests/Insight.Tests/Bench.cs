@@ -13,6 +13,7 @@ namespace Insight.Tests
     /// <summary>
     /// The program as a user starts it: a fresh working folder (Datasheets/, Protocol/), the device
     /// stand-in playing controllers on a pseudo-terminal linked there as COM5, and the main window.
+    /// Each argument is a controller (ADDRESS:MODEL:VERSION) or a starting word (ADDRESS:PARAMETER:POSITION=WORD).
     /// </summary>
     internal sealed class Bench : IDisposable
     {
@@ -35,7 +36,7 @@ namespace Insight.Tests
             Directory.CreateDirectory(Path.Combine(Folder, "Protocol"));
             string args = Path.Combine(Root, "stubs", "device.py") + " --link " + Path.Combine(Folder, "COM5")
                 + " --link " + Path.Combine(Folder, "Protocol", "COM5")
-                + string.Concat(controllers.Select(c => " --controller " + c));
+                + string.Concat(controllers.Select(c => (c.Contains("=") ? " --word " : " --controller ") + c));
             device = Process.Start(new ProcessStartInfo("python3", args) { UseShellExecute = false, RedirectStandardOutput = true });
             device.StandardOutput.ReadLine();
             Directory.SetCurrentDirectory(Folder);
@@ -59,6 +60,19 @@ namespace Insight.Tests
         public T Find<T>(string name) where T : Control
         {
             return (T)Form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Every control inside the given one, at any depth.
+        /// </summary>
+        public static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (var inner in All(child))
+                    yield return inner;
+            }
         }
 
         public ToolStripMenuItem Menu(string name)

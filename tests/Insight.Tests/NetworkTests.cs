@@ -33,7 +33,7 @@ namespace Insight.Tests
                 bench.OpenPort();
                 bench.Poll(240);
                 bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
-                Assert.Equal(new[] { "Network", "Monitoring", "Programming" },
+                Assert.Equal(new[] { "Network", "Monitoring", "Schedules", "Programming" },
                     bench.Find<TabControl>("tabs").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray());
                 bench.Menu("protocolTSMI").PerformClick();
                 Assert.StartsWith("Protocol for SZ1025B V0310", bench.Find<RichTextBox>("rtfBox").Text);

@@ -1,0 +1,34 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Insight.Tests
+{
+    public class MonitoringTests
+    {
+        private static MonitorDisplay OpenMonitoring(Bench bench)
+        {
+            bench.Provide("SZ1025BcontrollerV310.ds");
+            bench.Provide("SZ1025BV0310.rtf");
+            bench.OpenPort();
+            bench.Poll(240);
+            bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
+            var tab = bench.Find<TabControl>("tabs").TabPages.OfType<MonitorDisplay>().Single();
+            bench.Find<TabControl>("tabs").SelectedTab = tab;
+            return tab;
+        }
+
+        [Fact]
+        public void MonitoringShowsTheControllersValuesScaled()
+        {
+            using (var bench = new Bench("F3:SZ1025B:0310", "F3:A:0=81F4"))
+            {
+                var tab = OpenMonitoring(bench);
+                var point = tab.Controls.OfType<MonitorPoint>().First();
+                bench.Pump(() => point.Text.Contains(":") && !point.Text.Contains("Timeout"));
+                Assert.Equal("Supply Air: 50  F", point.Text);
+                Assert.Empty(bench.Messages);
+            }
+        }
+    }
+}
