@@ -6,14 +6,17 @@ the program's working folder, which Mono's SerialPort opens by that name) and pl
 controllers on the other end. Each controller has an address, a model ID and a version, and
 answers the ASCII protocol from a table of 16-bit words per parameter and position that writes
 change. Run with LD_PRELOAD=libptyserial.so in the program (ptyserial.c) so that Mono can open
-the pseudo-terminal.
+the pseudo-terminal. A controller also answers the framed (DR2) protocol from its own BACnet-style
+objects: its device properties, display texts and files.
 
     device.py --link COM5 --controller 0A:4020:1014 --controller 0C:SZ1025B:0310 --word 0A:A:0=81F4
 """
 import argparse
+import base64
 import datetime
 import os
 import signal
+import struct
 import sys
 import tty
 
@@ -26,6 +29,22 @@ def reply(data):
     return "A" + data + checksum(data) + "\r"
 
 
+def crc16(data, crc=0xFFFF):
+    """CRC-16/CCITT-FALSE, as the DR2 frames carry it."""
+    for byte in data:
+        crc ^= byte << 8
+        for _ in range(8):
+            crc = ((crc << 1) ^ 0x1021 if crc & 0x8000 else crc << 1) & 0xFFFF
+    return crc
+
+
+def user_database(model, data):
+    """A user settings file: a 16-byte header (versions, model, write count, length, data CRC,
+    header CRC) and the settings."""
+    header = struct.pack("<BBHIIH", 1, 1, model << 2, 0, 16 + len(data), crc16(data))
+    return bytearray(header + struct.pack("<H", crc16(header)) + data)
+
+
 def word(value):
     """A value as a sign-magnitude data word: bit 15 set for positive values."""
     return "%04X" % (value | 0x8000 if value >= 0 else -value)
@@ -36,7 +55,16 @@ class Controller:
     # month, year.
     CLOCK = ["second", "minute", "hour", "weekday", "day", "month", "year"]
 
-    def __init__(self, address, model, version):
+    # DR2 objects, properties, tags and errors
+    DEVICE, INFO_TEXT, BRANDING_MODE, ABOUT_TEXT = 1, 506, 507, 508
+    FIRMWARE_FILE, FILES = 1300, (1300, 1301, 1302, 1304)
+    FILE_SIZE, FIRMWARE_REVISION, MODEL_NAME, PRESENT_VALUE = 42, 44, 70, 85
+    FIRMWARE_DATE, BOOTLOADER_VERSION = 512, 513
+    UNSIGNED, STRING, DATETIME = 2, 7, 13
+    UNKNOWN_OBJECT, UNKNOWN_PROPERTY = 50287, 50544
+    WARM_START = 1
+
+    def __init__(self, address, model, version, model_name=None):
         self.address = address
         self.model = model
         self.version = version
@@ -44,6 +72,14 @@ class Controller:
         self.extended = {}    # extended parameter (EP, float) -> 8 hex digits
         self.clock_offset = datetime.timedelta()
         self.weekday = None
+        self.model_name = model_name or model
+        self.firmware = "V" + version
+        self.firmware_date = datetime.datetime(2019, 1, 1)
+        self.texts = {self.INFO_TEXT: "", self.ABOUT_TEXT: ""}
+        self.branding_mode = 2
+        self.files = {f: bytearray() for f in self.FILES}
+        if model.isdigit():
+            self.files[1302] = user_database(int(model), bytes(range(64)))
 
     def now(self):
         return datetime.datetime.now() + self.clock_offset
@@ -111,6 +147,89 @@ class Controller:
         return "N01\r"
 
 
+    def read_property(self, instance, prop):
+        if instance == self.DEVICE:
+            if prop == self.MODEL_NAME:
+                return self.STRING, self.model_name.encode("latin-1")
+            if prop == self.FIRMWARE_REVISION:
+                return self.STRING, self.firmware.encode("latin-1")
+            if prop == self.BOOTLOADER_VERSION:
+                return self.STRING, b"V1.00"
+            if prop == self.FIRMWARE_DATE:
+                d = self.firmware_date
+                return self.DATETIME, struct.pack("<HBBBBBBBB", d.year, d.month, d.day, d.isoweekday(), 0,
+                                                  d.hour, d.minute, d.second, 0)
+        elif instance in self.texts and prop == self.PRESENT_VALUE:
+            return self.STRING, self.texts[instance].encode("latin-1")
+        elif instance == self.BRANDING_MODE and prop == self.PRESENT_VALUE:
+            return self.UNSIGNED, struct.pack("<I", self.branding_mode)
+        elif instance in self.files and prop == self.FILE_SIZE:
+            return self.UNSIGNED, struct.pack("<I", len(self.files[instance]))
+        else:
+            return self.UNKNOWN_OBJECT, None
+        return self.UNKNOWN_PROPERTY, None
+
+    def write_property(self, instance, prop, tag, data):
+        if instance in self.texts and prop == self.PRESENT_VALUE:
+            self.texts[instance] = data.decode("latin-1")
+        elif instance == self.BRANDING_MODE and prop == self.PRESENT_VALUE:
+            self.branding_mode = struct.unpack("<I", data)[0]
+        elif instance in self.files and prop == self.FILE_SIZE and struct.unpack("<I", data)[0] == 0:
+            self.files[instance] = bytearray()
+        else:
+            return self.UNKNOWN_PROPERTY
+        return 0
+
+    def reinitialize(self, state):
+        """A warm start runs the firmware file written last: its descriptor names the firmware
+        revision (bytes 1 to 15) and its time stamp (bytes 36 to 39) the firmware date."""
+        image = self.files[self.FIRMWARE_FILE]
+        if state == self.WARM_START and len(image) >= 64:
+            self.firmware = image[1:16].decode("latin-1").rstrip("\0")
+            self.firmware_date = datetime.datetime(1970, 1, 1) + datetime.timedelta(
+                seconds=struct.unpack_from("<I", image, 36)[0])
+        return 0
+
+    def dr2(self, command, payload):
+        """Answers one DR2 request: the response payload."""
+        if command == 2:    # ReadProperty
+            instance, prop, _ = struct.unpack_from("<III", payload)
+            tag, data = self.read_property(instance, prop)
+            if data is None:
+                return struct.pack("<H", tag)
+            return struct.pack("<HBB", 0, tag, 0) + data
+        if command == 3:    # WriteProperty
+            instance, prop, _, _, tag, length = struct.unpack_from("<IIIBBH", payload)
+            return struct.pack("<H", self.write_property(instance, prop, tag, payload[16:16 + length]))
+        if command == 4:    # AtomicReadFile
+            instance, start, count = struct.unpack_from("<iii", payload)
+            if instance not in self.files:
+                return struct.pack("<H", self.UNKNOWN_OBJECT)
+            data = bytes(self.files[instance][start:start + count])
+            eof = start + len(data) >= len(self.files[instance])
+            return struct.pack("<HBBI", 0, eof, 0, len(data)) + data
+        if command == 5:    # AtomicWriteFile
+            instance, start, length = struct.unpack_from("<iii", payload)
+            if instance not in self.files:
+                return struct.pack("<H", self.UNKNOWN_OBJECT)
+            data = self.files[instance]
+            data[len(data):start] = bytes(max(0, start - len(data)))
+            data[start:start + length] = payload[12:12 + length]
+            return struct.pack("<H", 0)
+        if command == 6:    # ReinitializeDevice (any password)
+            return struct.pack("<H", self.reinitialize(struct.unpack_from("<H", payload)[0]))
+        return struct.pack("<H", self.UNKNOWN_OBJECT)
+
+
+def dr2_reply(address, encoded_base64, command, payload):
+    """A DR2 response frame: '<' AA '|' z|Z LLLL CCCC PAYLOAD RRRR KK CR."""
+    command |= 0x8000
+    body = base64.b64encode(payload).decode() if encoded_base64 else payload.hex().upper()
+    crc = crc16(payload, crc16(struct.pack("<H", command)))
+    text = "%02X|%s%04X%04X%s%04X" % (address, "z" if encoded_base64 else "Z", len(payload), command, body, crc)
+    return "<" + text + checksum(text) + "\r"
+
+
 class Line:
     def __init__(self, controllers):
         self.controllers = controllers
@@ -129,6 +248,13 @@ class Line:
             return None
         if kk != "??" and kk != checksum(body):
             return "N02\r"
+        if body[2:4] in ("|z", "|Z"):
+            encoded_base64 = body[3] == "z"
+            command, encoded = int(body[8:12], 16), body[12:-4]
+            payload = base64.b64decode(encoded) if encoded_base64 else bytes.fromhex(encoded)
+            if crc16(payload, crc16(struct.pack("<H", command))) != int(body[-4:], 16):
+                return None
+            return dr2_reply(address, encoded_base64, command, controller.dr2(command, payload))
         return controller.handle(body[2:])
 
 
@@ -136,14 +262,14 @@ def main():
     parser = argparse.ArgumentParser(description=__doc__.splitlines()[0])
     parser.add_argument("--link", action="append", default=[], help="path to link to the line")
     parser.add_argument("--controller", action="append", default=[],
-                        help="ADDRESS(hex):MODEL:VERSION(4 digits)")
+                        help="ADDRESS(hex):MODEL:VERSION(4 digits)[:MODEL NAME]")
     parser.add_argument("--word", action="append", default=[],
                         help="a starting value: ADDRESS(hex):PARAMETER:POSITION=WORD(hex)")
     args = parser.parse_args()
     controllers = []
     for spec in args.controller:
-        address, model, version = spec.split(":")
-        controllers.append(Controller(int(address, 16), model, version))
+        address, model, version, *name = spec.split(":")
+        controllers.append(Controller(int(address, 16), model, version, *name))
     for spec in args.word:
         place, value = spec.split("=")
         address, letter, pos = place.split(":")

@@ -211,8 +211,8 @@ namespace Insight
 
                 if (bw != null)
                 {
-                    // The elapsed time i can be 0 ms on a fast chunk, and
-                    // computeAverageTransferRate divides by it.
+                    // The elapsed time i can be 0 ms on a fast chunk; computeAverageTransferRate
+                    // counts it as 1 ms.
                     int avgRate = computeAverageTransferRate(rateData, bytesToSend, i);
                     bw.ReportProgress(/*status*/        0, 
                                       /*extra user data*/ new FileTransferStatus("Writing file (" + ObdavioStringUtils.printByteLength(avgRate) + "/s)", (double)position/(double)data.Length));
@@ -384,8 +384,8 @@ namespace Insight
         {
             int sum = 0, num = 0, i;
 
-            // Zero elapsed milliseconds here throws DivideByZeroException.
-            rateData.Add(bytes*1000/elapsedDurationMs); // bytes per sec
+            // A chunk faster than 1 ms counts as 1 ms.
+            rateData.Add(bytes*1000/Math.Max(elapsedDurationMs, 1)); // bytes per sec
             for(i=0; i<TRANSFER_RATE_WINDOW_AVERAGE_DEPTH && i<rateData.Count; i++)
             {
                 sum += rateData[rateData.Count-1-i];

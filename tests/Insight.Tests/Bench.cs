@@ -25,9 +25,22 @@ namespace Insight.Tests
         /// </summary>
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.No;
+        /// <summary>
+        /// The file that the next open or save dialog picks, once it has been shown for a tick.
+        /// </summary>
+        public string FileToChoose;
+        private readonly HashSet<Form> shownDialogs = new HashSet<Form>();
         private readonly System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Process device;
         private readonly string oldFolder = Directory.GetCurrentDirectory();
+
+        static Bench()
+        {
+            // The program reads features_config.json from its executable's folder: under the test
+            // host, that is the host's.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "features_config.json"),
+                Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "features_config.json"), true);
+        }
 
         public Bench(params string[] controllers)
         {
@@ -135,6 +148,15 @@ namespace Insight.Tests
             {
                 Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                 box.DialogResult = Answer;
+            }
+            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToArray())
+            {
+                if (shownDialogs.Add(dialog) || FileToChoose == null)
+                    continue;
+                var owner = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = FileToChoose;
+                FileToChoose = null;
+                ((Button)dialog.AcceptButton).PerformClick();
             }
         }
 

@@ -25,7 +25,8 @@ namespace Insight.Tests
 
                 cooling.Text = "65";
                 Bench.All(page).OfType<Button>().Single(b => b.Text == "&Write Page").PerformClick();
-                bench.Pump(() => Bench.All(page).OfType<Button>().All(b => b.Enabled));
+                var queue = (System.Collections.ArrayList)typeof(ProgramTab).GetField("msgList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tab);
+                bench.Pump(() => queue.Count == 0);
                 cooling.Text = "";
                 Bench.All(page).OfType<Button>().Single(b => b.Text == "&Read Page").PerformClick();
                 bench.Pump(() => cooling.Text != "");
