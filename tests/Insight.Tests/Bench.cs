@@ -40,6 +40,8 @@ namespace Insight.Tests
             // host, that is the host's.
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "features_config.json"),
                 Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "features_config.json"), true);
+            // Mono's file dialogs start on the desktop folder and complain when it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
         }
 
         public Bench(params string[] controllers)
@@ -151,12 +153,22 @@ namespace Insight.Tests
             }
             foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToArray())
             {
-                if (shownDialogs.Add(dialog) || FileToChoose == null)
+                if (shownDialogs.Add(dialog))
                     continue;
+                if (FileToChoose == null)
+                {
+                    ((Button)dialog.CancelButton).PerformClick();
+                    continue;
+                }
                 var owner = dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).Text = FileToChoose;
+                var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+                string file = FileToChoose;
                 FileToChoose = null;
-                ((Button)dialog.AcceptButton).PerformClick();
+                dialog.BeginInvoke((Action)(() =>
+                {
+                    name.Text = file;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                }));
             }
         }
 
@@ -169,6 +181,7 @@ namespace Insight.Tests
             if (!device.HasExited)
                 device.Kill();
             device.WaitForExit();
+            Directory.Delete(Folder, true);
         }
 
         private static string FindRoot()

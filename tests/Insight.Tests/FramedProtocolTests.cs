@@ -84,5 +84,95 @@ namespace Insight.Tests
                 Assert.False(Bench.All(tab).Single(c => c.Name == "startCancelButton").Enabled);
             }
         }
+    
+        [Fact]
+        public void DisplayImageOfTheRightSizeIsSentAndTheBrandingModeSet()
+        {
+            using (var bench = new Bench("F1:4020:1014:US4020"))
+            {
+                var tab = OpenTab(bench, "ubiquiSTATDisplayToolStripMenuItem");
+                Click(bench, tab, "refreshButton");
+                var custom = (RadioButton)Bench.All(tab).Single(c => c.Name == "Custom_radioButton");
+                bench.Pump(() => custom.Enabled);
+                Assert.True(((RadioButton)Bench.All(tab).Single(c => c.Name == "ModeOBDAVIO_radioButton")).Checked);
+
+                custom.PerformClick();
+                string small = Path.Combine(bench.Folder, "small.png"), image = Path.Combine(bench.Folder, "logo.png");
+                new System.Drawing.Bitmap(10, 10).Save(small, System.Drawing.Imaging.ImageFormat.Png);
+                new System.Drawing.Bitmap(172, 45).Save(image, System.Drawing.Imaging.ImageFormat.Png);
+                bench.FileToChoose = small;
+                Click(bench, tab, "fileBrowseButton");
+                bench.Pump(() => bench.Messages.Count > 0);
+                Assert.Equal("Image file dimensions 10 x 10 are invalid; must be 172 x 45", bench.Messages.Single());
+
+                bench.FileToChoose = image;
+                Click(bench, tab, "fileBrowseButton");
+                Bench.All(tab).Single(c => c.Name == "AboutScreen_textBox").Text = "Call 555-0100";
+                Click(bench, tab, "startCancelButton");
+                var message = Bench.All(tab).Single(c => c.Name == "messageRichTextBox");
+                bench.Pump(() => Bench.All(tab).Single(c => c.Name == "startCancelButton").Text == "Start" && message.Text != "Loading image to controller...");
+
+                var port = (System.IO.Ports.SerialPort)typeof(IForm).GetField("serialPort1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bench.Form);
+                var bus = new TCSbus(port, 3, 1000);
+                Assert.Equal(File.ReadAllBytes(image), bus.ReadFile(0xF1, ObdavioBACnetObjectInstance.SRVBN_OBJINST_USER_IMAGE_FILE, 200, null));
+                Assert.Equal("Call 555-0100", bus.ReadProperty(0xF1, ObdavioBACnetObjectInstance.SRVBN_OBJINST_DISPLAY_BRANDING_ABOUT_TEXT_CSV, BACnet.BACnetEnums.BACNET_PROPERTY_ID.PROP_PRESENT_VALUE));
+
+                ((RadioButton)Bench.All(tab).Single(c => c.Name == "ModeNone_radioButton")).PerformClick();
+                Click(bench, tab, "startCancelButton");
+                Click(bench, tab, "refreshButton");
+                bench.Pump(() => custom.Enabled);
+                Assert.True(((RadioButton)Bench.All(tab).Single(c => c.Name == "ModeNone_radioButton")).Checked);
+            }
+        }
+    
+        /// <summary>
+        /// A firmware file: the 64-byte descriptor (revision 1, version name, time stamp, model,
+        /// image length and CRC, descriptor CRC) and the image.
+        /// </summary>
+        private static byte[] FirmwareFile(string versionName, byte[] image)
+        {
+            var crc = new Crc16Ccitt();
+            var file = new byte[64 + image.Length];
+            file[0] = 1;
+            System.Text.Encoding.ASCII.GetBytes(versionName).CopyTo(file, 1);
+            System.BitConverter.GetBytes(1577836800u).CopyTo(file, 36);
+            System.BitConverter.GetBytes((ushort)4020).CopyTo(file, 41);
+            System.BitConverter.GetBytes((uint)image.Length).CopyTo(file, 43);
+            System.BitConverter.GetBytes(crc.ComputeChecksum(image)).CopyTo(file, 47);
+            System.BitConverter.GetBytes(crc.ComputeChecksum(file, 62)).CopyTo(file, 62);
+            image.CopyTo(file, 64);
+            return file;
+        }
+
+        [Fact]
+        public void FirmwareUpgraderSendsTheFileAndTheControllerRunsItsVersion()
+        {
+            using (var bench = new Bench("F1:4020:1014:US4020"))
+            {
+                var tab = OpenTab(bench, "firmwareUpgraderToolStripMenuItem");
+                var version = Bench.All(tab).Single(c => c.Name == "controllerVersionValue");
+                bench.Pump(() => version.Text != "");
+                Assert.StartsWith("V1014 (", version.Text);
+
+                string bad = Path.Combine(bench.Folder, "bad.bin"), good = Path.Combine(bench.Folder, "good.bin");
+                byte[] file = FirmwareFile("V02.000", new byte[1000]);
+                File.WriteAllBytes(good, file);
+                file[5] ^= 1;
+                File.WriteAllBytes(bad, file);
+                bench.FileToChoose = bad;
+                Click(bench, tab, "fileBrowseButton");
+                bench.Pump(() => bench.Messages.Count > 0);
+                Assert.Equal("File failed to load: File descriptor invalid", bench.Messages.Single());
+                Assert.False(Bench.All(tab).Single(c => c.Name == "startCancelButton").Enabled);
+
+                bench.FileToChoose = good;
+                Click(bench, tab, "fileBrowseButton");
+                Assert.Contains("Version:\tV02.000", Bench.All(tab).Single(c => c.Name == "fileDetailsValue").Text);
+                Click(bench, tab, "startCancelButton");
+                var message = Bench.All(tab).Single(c => c.Name == "messageRichTextBox");
+                bench.Pump(() => message.Text == "Upgrade complete.", 30);
+                Assert.StartsWith("V02.000 (", version.Text);
+            }
+        }
     }
 }
