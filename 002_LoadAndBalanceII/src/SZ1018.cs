@@ -20,7 +20,7 @@ namespace LoadAndBalanceII
 
         public SZ1018()
         {
-            Type = Controller.ControllerType.SZ1018;
+            Type = ControllerType.SZ1018;
             initKeys();
         }
 

@@ -354,7 +354,7 @@ namespace LoadAndBalanceII
             {
                 // The stored double is cast through int, so any fraction is dropped before the
                 // enum conversion.
-                return (AnalogControlType)(int)dataTable[ao1TypeKey].Data;
+                return (AnalogControlType)(int)((DataPoint)dataTable[ao1TypeKey]).Data;
             }
         }
 
@@ -417,7 +417,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return (PressureControlType)(int)dataTable[pressureContKey].Data;
+                return (PressureControlType)(int)((DataPoint)dataTable[pressureContKey]).Data;
             }
         }
 
@@ -426,11 +426,11 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[ao1ValKey].Data;
+                return ((DataPoint)dataTable[ao1ValKey]).Data;
             }
             set
             {
-                dataTable[ao1ValKey].Data = value;
+                ((DataPoint)dataTable[ao1ValKey]).Data = value;
             }
         }
 
@@ -438,7 +438,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return (AnalogOutputAction)(int)dataTable[ao1ActionKey].Data;
+                return (AnalogOutputAction)(int)((DataPoint)dataTable[ao1ActionKey]).Data;
             }
         }
 
@@ -446,7 +446,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return (AnalogOutputSpan)(int)dataTable[ao1SpanKey].Data;
+                return (AnalogOutputSpan)(int)((DataPoint)dataTable[ao1SpanKey]).Data;
             }
         }
 
@@ -456,7 +456,7 @@ namespace LoadAndBalanceII
         /// </summary>
         public double getAO1Span()
         {
-            if (AO1Span == AnalogOutputSpan.Zero2Twenty)
+            if (AO1Span == AnalogOutputSpan._0_20)
             {
                 return 20;
             }
@@ -470,7 +470,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[aqustatSpKey].Data;
+                return ((DataPoint)dataTable[aqustatSpKey]).Data;
             }
         }
 
@@ -478,7 +478,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[kFactKey].Data;
+                return ((DataPoint)dataTable[kFactKey]).Data;
             }
         }
 
@@ -486,7 +486,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[cfmKey].Data;
+                return ((DataPoint)dataTable[cfmKey]).Data;
             }
         }
 
@@ -494,7 +494,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[maxHeatKey].Data;
+                return ((DataPoint)dataTable[maxHeatKey]).Data;
             }
         }
 
@@ -502,7 +502,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[minHeatKey].Data;
+                return ((DataPoint)dataTable[minHeatKey]).Data;
             }
         }
 
@@ -510,7 +510,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[maxCoolKey].Data;
+                return ((DataPoint)dataTable[maxCoolKey]).Data;
             }
         }
 
@@ -518,7 +518,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[minCoolKey].Data;
+                return ((DataPoint)dataTable[minCoolKey]).Data;
             }
         }
 
@@ -574,7 +574,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[supplyTempKey].Data;
+                return ((DataPoint)dataTable[supplyTempKey]).Data;
             }
         }
 
@@ -582,7 +582,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[hcSpKey].Data;
+                return ((DataPoint)dataTable[hcSpKey]).Data;
             }
         }
 
@@ -647,7 +647,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[minCoolPosKey].Data;
+                return ((DataPoint)dataTable[minCoolPosKey]).Data;
             }
         }
 
@@ -655,7 +655,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[maxCoolPosKey].Data;
+                return ((DataPoint)dataTable[maxCoolPosKey]).Data;
             }
         }
 
@@ -663,7 +663,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[maxHeatPosKey].Data;
+                return ((DataPoint)dataTable[maxHeatPosKey]).Data;
             }
         }
 
@@ -671,7 +671,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                return dataTable[minHeatPosKey].Data;
+                return ((DataPoint)dataTable[minHeatPosKey]).Data;
             }
         }
 
@@ -717,7 +717,7 @@ namespace LoadAndBalanceII
             }
 
             double minSpan = 0;
-            if (AO1Span != AnalogOutputSpan.Zero2Twenty)
+            if (AO1Span != AnalogOutputSpan._0_20)
             {
                 minSpan = 4;
             }

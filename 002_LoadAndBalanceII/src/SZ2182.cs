@@ -1,5 +1,4 @@
 using System;
-using DataPointRange.OutputRanges;
 
 namespace LoadAndBalanceII
 {
@@ -26,7 +25,7 @@ namespace LoadAndBalanceII
 
             // Type is set before initKeys and before any data is read, so the base class sees the
             // controller model early.
-            Type = Controller.ControllerType.SZ2182;
+            Type = ControllerType.SZ2182;
 
             initKeys();
 
@@ -295,16 +294,16 @@ namespace LoadAndBalanceII
         /// </summary>
         public double getAO4Span()
         {
-            if (AO4Span == Controller.AnalogOutputSpan._0_20) return 20.0;
+            if (AO4Span == AnalogOutputSpan._0_20) return 20.0;
             else return 16.0;
         }
 
-        public Controller.AnalogOutputSpan AO4Span
+        public AnalogOutputSpan AO4Span
         {
             get { return (AnalogOutputSpan)(int)((DataPoint)dataTable[ao4SpanKey]).Data; }
         }
 
-        public Controller.AnalogOutputAction AO4Action
+        public AnalogOutputAction AO4Action
         {
             get { return (AnalogOutputAction)(int)((DataPoint)dataTable[ao4ActionKey]).Data; }
 
@@ -419,7 +418,7 @@ namespace LoadAndBalanceII
             set { ((DataPoint)dataTable[ao4Key]).Data = value; }
         }
 
-        public Controller.DigitalStatus FanStatus
+        public DigitalStatus FanStatus
         {
             get { return (DigitalStatus)(int)((DataPoint)dataTable[fanStsKey]).Data; }
         }

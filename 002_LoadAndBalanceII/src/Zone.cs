@@ -1751,7 +1751,7 @@ namespace LoadAndBalanceII
                                 }
                                 // Heating units seed the integral with the current output so the
                                 // PID starts without a jump.
-                                if (((SZ1025B)c).AO1PressureControlType == AnalogControlType.Heating)
+                                if (((SZ1025B)c).AO1ControlType == AnalogControlType.Heating)
                                     ((SZ1025B)c).Integral = ((SZ1025B)c).AO1Value;
                                 ovrd1025Timer.Enabled = true;
                                 ovrd1025Timer.Interval = refreshTimer.Interval + 400; //400 offset s.t. rare reads occur and stop for a while
