@@ -44,7 +44,14 @@ namespace Insight.Tests
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
         }
 
-        public Bench(params string[] controllers)
+        public Bench(params string[] controllers) : this(true, controllers)
+        {
+        }
+
+        /// <summary>
+        /// With mainWindow false, only the working folder and the device stand-in.
+        /// </summary>
+        public Bench(bool mainWindow, params string[] controllers)
         {
             Folder = Path.Combine(Path.GetTempPath(), "insight-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Folder, "Datasheets"));
@@ -57,6 +64,8 @@ namespace Insight.Tests
             Directory.SetCurrentDirectory(Folder);
             answerer.Tick += AnswerMessageBoxes;
             answerer.Start();
+            if (!mainWindow)
+                return;
             Form = new IForm();
             Form.Show();
             Application.DoEvents();
@@ -121,6 +130,15 @@ namespace Insight.Tests
         }
 
         /// <summary>
+        /// Runs the window's message loop for a while.
+        /// </summary>
+        public void Wait(double seconds)
+        {
+            var watch = Stopwatch.StartNew();
+            Pump(() => watch.Elapsed.TotalSeconds >= seconds, (int)seconds + 5);
+        }
+
+        /// <summary>
         /// Opens COM5 on the Port tab, as a user picks it.
         /// </summary>
         public void OpenPort()
@@ -175,8 +193,11 @@ namespace Insight.Tests
         public void Dispose()
         {
             answerer.Dispose();
-            Form.Close();
-            Form.Dispose();
+            if (Form != null)
+            {
+                Form.Close();
+                Form.Dispose();
+            }
             Directory.SetCurrentDirectory(oldFolder);
             if (!device.HasExited)
                 device.Kill();

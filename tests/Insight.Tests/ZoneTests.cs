@@ -1,0 +1,82 @@
+using System.Collections;
+using System.IO.Ports;
+using System.Linq;
+using System.Windows.Forms;
+using Insight.Tests;
+using Xunit;
+
+namespace LoadAndBalanceII.Tests
+{
+    /// <summary>
+    /// A zone over the serial line to the device stand-in, in a window of its own.
+    /// </summary>
+    public class ZoneTests
+    {
+        private static Zone StartZone(Bench bench, Form window, string controller)
+        {
+            var zone = new Zone(new ArrayList { new SerialPort("COM5") });
+            zone.addController(ControllerFactory.Instance.getController(controller));
+            var tabs = new TabControl { Dock = DockStyle.Fill };
+            tabs.TabPages.Add(zone);
+            window.Controls.Add(tabs);
+            window.Show();
+            zone.Start();
+            return zone;
+        }
+
+        /// <summary>
+        /// After the zone has let the port go, asks the stand-in for a word as a controller would.
+        /// </summary>
+        private static string Ask(string request)
+        {
+            using (var port = new SerialPort("COM5") { ReadTimeout = 1000 })
+            {
+                port.Open();
+                port.Write(request + "??\r");
+                return port.ReadTo("\r");
+            }
+        }
+
+        [Fact]
+        public void StartedZoneShowsTheControllersValuesAndWritesItsProgram()
+        {
+            using (var bench = new Bench(false, "F3:SZ1018:0310", "F3:L:0=80FF"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ1018:310");
+                var controller = zone.getControllerList().Single();
+                bench.Pump(() => Bench.All(controller).Any(c => c.Text == "90 °F"));
+
+                var tab = controller.getProgramTabs()[0];
+                var check = Bench.All(tab).OfType<CheckPDC>().First();
+                bench.Pump(() => !tab.ReadRequired);
+                ((CheckBox)check.Controls[0]).Checked = true;
+                Bench.All(tab).OfType<Button>().Single(b => b.Text == "Write").PerformClick();
+                bench.Wait(2);
+                window.Close();
+                Assert.Equal("A8001", Ask(">F3o0004").Substring(0, 5));
+            }
+        }
+
+        [Fact]
+        public void OverrideSendsItsCommand()
+        {
+            using (var bench = new Bench(false, "F3:SZ1018:0310"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ1018:310");
+                var controller = zone.getControllerList().Single();
+                controller.Checked = true;
+                var ovrd = Bench.All(zone).OfType<OverrideFunctions>().First(o => o.Index == 0);
+                var functions = (TabControl)ovrd.Parent.Parent;
+                functions.SelectedTab = (TabPage)ovrd.Parent;
+                Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1018Type.Percent;
+                Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
+                Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
+                bench.Wait(8);
+                window.Close();
+                Assert.Equal("A8080", Ask(">F3g0100").Substring(0, 5));
+            }
+        }
+    }
+}
