@@ -18,10 +18,23 @@ namespace LoadAndBalanceII.Tests
             zone.addController(ControllerFactory.Instance.getController(controller));
             var tabs = new TabControl { Dock = DockStyle.Fill };
             tabs.TabPages.Add(zone);
+            zone.CloseClick += (sender, e) =>
+            {
+                window.ActiveControl = tabs;
+                tabs.TabPages.Remove(zone);
+            };
             window.Controls.Add(tabs);
             window.Show();
             zone.Start();
             return zone;
+        }
+
+        /// <summary>
+        /// Close Zone, from the zone's menu: it stops its timers and lets its port go.
+        /// </summary>
+        private static void Close(Zone zone)
+        {
+            Bench.All(zone).OfType<SplitContainer>().First().ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Close Zone").PerformClick();
         }
 
         /// <summary>
@@ -53,7 +66,7 @@ namespace LoadAndBalanceII.Tests
                 ((CheckBox)check.Controls[0]).Checked = true;
                 Bench.All(tab).OfType<Button>().Single(b => b.Text == "Write").PerformClick();
                 bench.Wait(2);
-                window.Close();
+                Close(zone);
                 Assert.Equal("A8001", Ask(">F3o0004").Substring(0, 5));
             }
         }
@@ -74,7 +87,7 @@ namespace LoadAndBalanceII.Tests
                 Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
                 Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
                 bench.Wait(8);
-                window.Close();
+                Close(zone);
                 Assert.Equal("A8080", Ask(">F3g0100").Substring(0, 5));
             }
         }
