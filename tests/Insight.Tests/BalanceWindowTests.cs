@@ -1,0 +1,72 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Insight;
+using Insight.Tests;
+using Xunit;
+
+namespace LoadAndBalanceII.Tests
+{
+    /// <summary>
+    /// Test And Balance, opened from the main window's Modules menu.
+    /// </summary>
+    public class BalanceWindowTests
+    {
+        private static MainForm Open(Bench bench)
+        {
+            bench.OpenPort();
+            bench.Menu("sz1025BTSMI").PerformClick();
+            return Application.OpenForms.OfType<MainForm>().Single();
+        }
+
+        private static void Click(MainForm balance, string item)
+        {
+            Bench.All(balance).OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>()
+                .SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(m => m.Name == item).PerformClick();
+        }
+
+        private static Zone OnlyZone(MainForm balance)
+        {
+            return Bench.All(balance).OfType<TabControl>().First().TabPages.Cast<Zone>().Single();
+        }
+
+        [Fact]
+        public void NewZoneFindsTheSupportedControllersAndTheZoneFileBringsThemBack()
+        {
+            using (var bench = new Bench("F3:SZ1025B:0310", "F4:SZ1018:0310", "F5:4020:1014", "F4:L:0=80FF"))
+            {
+                var balance = Open(bench);
+                Assert.False(bench.Form.Visible);
+                Click(balance, "newZoneItem");
+                var zone = OnlyZone(balance);
+                Assert.Equal(new[] { "SZ1025B-5-243", "SZ1018-5-244" }, zone.getControllerList().Select(c => c.ControllerName).ToArray());
+                var sz1018 = zone.getControllerList()[1];
+                bench.Pump(() => Bench.All(sz1018).Any(c => c.Text == "90 °F"));
+
+                string file = Path.Combine(bench.Folder, "zones.xml");
+                bench.FileToChoose = file;
+                Click(balance, "saveItem");
+                Assert.Contains("<SerialPort>COM5</SerialPort>", File.ReadAllText(file));
+                var place = sz1018.Location;
+
+                Bench.All(zone).OfType<SplitContainer>().First().ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Close Zone").PerformClick();
+                Assert.Empty(Bench.All(balance).OfType<TabControl>().First().TabPages);
+
+                bench.FileToChoose = file;
+                Click(balance, "openItem");
+                bench.Pump(() => bench.FileToChoose == null && Bench.All(balance).OfType<Zone>().Any());
+                zone = OnlyZone(balance);
+                Assert.Equal(new[] { "SZ1025B-5-243", "SZ1018-5-244" }, zone.getControllerList().Select(c => c.ControllerName).ToArray());
+                Assert.Equal(place, zone.getControllerList()[1].Location);
+                bench.Pump(() => Bench.All(zone.getControllerList()[1]).Any(c => c.Text == "90 °F"));
+
+                balance.Close();
+                Assert.True(bench.Form.Visible);
+                Assert.Equal("Serial Port is Open", bench.Find<Label>("portStatus").Text);
+                var port = (System.IO.Ports.SerialPort)typeof(IForm).GetField("serialPort1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bench.Form);
+                Assert.True(port.IsOpen);
+                Assert.Empty(bench.Messages);
+            }
+        }
+    }
+}
