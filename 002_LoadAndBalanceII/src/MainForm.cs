@@ -10,7 +10,7 @@ namespace LoadAndBalanceII
     /// <summary>
     /// The Test And Balance window that the main window opens from Modules: zones as tabs, each
     /// over a serial port whose supported controllers it finds, saved to and opened from a zone
-    /// file. Clicking a controller's readings opens its program tabs.
+    /// file. A controller's Program Controller menu opens its program tabs.
     /// </summary>
     public class MainForm : Form
     {

@@ -68,5 +68,56 @@ namespace LoadAndBalanceII.Tests
                 Assert.Empty(bench.Messages);
             }
         }
+    
+        /// <summary>
+        /// After the zone has let the port go, asks the stand-in for a word as a controller would.
+        /// </summary>
+        private static string Ask(string request)
+        {
+            using (var port = new System.IO.Ports.SerialPort("COM5") { ReadTimeout = 1000 })
+            {
+                port.Open();
+                port.Write(request + "??\r");
+                return port.ReadTo("\r").Substring(0, 5);
+            }
+        }
+
+        [Fact]
+        public void OneControllerIsProgrammedAndAGroupGetsTheFirstOnesValues()
+        {
+            using (var bench = new Bench("F4:SZ1018:0310", "F6:SZ1018:0310", "F4:O:2=8001"))
+            {
+                var balance = Open(bench);
+                Click(balance, "newZoneItem");
+                var zone = OnlyZone(balance);
+                var first = zone.getControllerList()[0];
+                var tab = first.getProgramTabs()[0];
+                bench.Pump(() => !tab.ReadRequired);
+
+                // A controller's Program Controller menu opens its program tabs; Write puts a change there.
+                first.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Program Controller").PerformClick();
+                var window = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Program SZ1018-5-244");
+                var minimum = (CheckBox)Bench.All(tab).OfType<CheckPDC>().Single(p => p.ToString().StartsWith("Enable Minimum Position")).Controls[0];
+                Assert.True(((CheckBox)Bench.All(tab).OfType<CheckPDC>().First().Controls[0]).Checked);
+                minimum.Checked = true;
+                Bench.All(tab).OfType<Button>().Single(b => b.Text == "Write").PerformClick();
+                bench.Wait(2);
+                window.Close();
+
+                // Group program: the second controller ticked gets the first one's values.
+                var functions = Bench.All(zone).OfType<TabControl>().Single(t => t.Name == "functionTabs");
+                functions.SelectedTab = functions.TabPages["programTab"];
+                var group = Bench.All(zone).OfType<CheckBox>().Single(c => c.Text == "SZ1018-5-246");
+                group.Checked = true;
+                Bench.All(zone).OfType<Button>().First(b => b.Text == "Write All").PerformClick();
+                bench.Wait(3);
+                functions.SelectedTab = functions.TabPages["monitorTab"];
+                Bench.All(zone).OfType<SplitContainer>().First().ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Close Zone").PerformClick();
+                Assert.Equal("A8001", Ask(">F4y1000"));
+                Assert.Equal("A8001", Ask(">F6o0004"));
+                Assert.Equal("A8001", Ask(">F6y1000"));
+                balance.Close();
+            }
+        }
     }
 }
