@@ -119,5 +119,32 @@ namespace LoadAndBalanceII.Tests
                 balance.Close();
             }
         }
+    
+        [Fact]
+        public void AZoneFileNamingAMissingPortIsMappedToOneThatIsThere()
+        {
+            using (var bench = new Bench("F4:SZ1018:0310", "F4:L:0=80FF"))
+            {
+                var balance = Open(bench);
+                string file = Path.Combine(bench.Folder, "zones.xml");
+                File.WriteAllText(file, "<Zones><Zone><Name>Lab</Name><Controllers><Panel1><Controller><Name>SZ1018-9-244</Name>"
+                    + "<SerialPort>COM9</SerialPort><Address>F4</Address><Type>SZ1018</Type><Location.X>0</Location.X>"
+                    + "<Location.Y>0</Location.Y></Controller></Panel1><Panel2/></Controllers></Zone></Zones>");
+                bench.FileToChoose = file;
+                Click(balance, "openItem");
+                bench.Pump(() => Application.OpenForms.Cast<Form>().SelectMany(Bench.All).OfType<PortMapper>().Any());
+                var mapper = Application.OpenForms.Cast<Form>().SelectMany(Bench.All).OfType<PortMapper>().Single();
+                Bench.All(mapper).OfType<ComboBox>().Single().Text = "COM5";
+                ((Button)Bench.All(mapper).Single(c => c.Name == "submitBtn")).PerformClick();
+
+                var controller = OnlyZone(balance).getControllerList().Single();
+                Assert.Equal("COM5", controller.PortName);
+                bench.Pump(() => Bench.All(controller).Any(c => c.Text == "90 °F"));
+                Click(balance, "pauseItem");
+                Click(balance, "resumeItem");
+                balance.Close();
+                Assert.Empty(bench.Messages);
+            }
+        }
     }
 }

@@ -91,5 +91,29 @@ namespace LoadAndBalanceII.Tests
                 Assert.Equal("A8080", Ask(">F3g0100").Substring(0, 5));
             }
         }
+    
+        [Fact]
+        public void AutoAdjustKFactorWritesTheNewKFactor()
+        {
+            using (var bench = new Bench(false, "F3:SZ1025B:0310", "F3:U:1=8008", "F3:K:9=8200"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ1025B:310");
+                var controller = (SZ1025B)zone.getControllerList().Single();
+                var tab = controller.getProgramTabs()[0];
+                bench.Pump(() => !tab.ReadRequired && controller.CFM > 0);
+                controller.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Auto Adjust K-Factor").PerformClick();
+                var calc = Application.OpenForms.Cast<Form>().SelectMany(Bench.All).OfType<KFactorCalc>().Single();
+                Bench.All(calc).Single(c => c.Name == "measuredCfmBox").Text = (controller.CFM * 0.8).ToString();
+                ((Button)Bench.All(calc).Single(c => c.Name == "calculateBtn")).PerformClick();
+                var kfactor = Bench.All(tab).OfType<EditPDC>().Single(p => p.ToString().StartsWith("K Factor "));
+                Assert.Equal("1.56", kfactor.Text);
+                string written = kfactor.getOBDAVIOWriteMsg().Substring(5);
+                bench.Wait(2);
+                Close(zone);
+                Assert.NotEqual("8000", written);
+                Assert.Equal("A" + written, Ask(">F3u0010").Substring(0, 5));
+            }
+        }
     }
 }
