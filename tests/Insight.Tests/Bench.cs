@@ -190,6 +190,15 @@ namespace Insight.Tests
             }
         }
 
+        /// <summary>
+        /// The device stand-in goes away, as a line does when the adapter is pulled.
+        /// </summary>
+        public void StopDevice()
+        {
+            device.Kill();
+            device.WaitForExit();
+        }
+
         public void Dispose()
         {
             answerer.Dispose();

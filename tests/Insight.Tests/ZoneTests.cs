@@ -115,5 +115,42 @@ namespace LoadAndBalanceII.Tests
                 Assert.Equal("A" + written, Ask(">F3u0010").Substring(0, 5));
             }
         }
+    
+        [Fact]
+        public void FanOverrideTurnsTheSZ2182FanOn()
+        {
+            using (var bench = new Bench(false, "F3:SZ2182:0310"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ2182:310");
+                zone.getControllerList().Single().Checked = true;
+                var ovrd = Bench.All(zone).OfType<OverrideFunctions>().First(o => o.Index == 0);
+                ((TabControl)ovrd.Parent.Parent).SelectedTab = (TabPage)ovrd.Parent;
+                Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "controllerTypeBox").SelectedItem = ControllerType.SZ2182;
+                ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanCheck")).Checked = true;
+                ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanOnCheck")).Checked = true;
+                Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
+                bench.Wait(8);
+                Close(zone);
+                Assert.Equal("A8040", Ask(">F3g0008").Substring(0, 5));
+            }
+        }
+    
+        [Fact]
+        public void APortErrorReachesTheCommunicationMessageWindow()
+        {
+            using (var bench = new Bench(false, "F3:SZ1018:0310", "F3:L:0=80FF"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ1018:310");
+                var controller = zone.getControllerList().Single();
+                bench.Pump(() => Bench.All(controller).Any(c => c.Text == "90 °F"));
+                bench.StopDevice();
+                bench.Pump(() => Application.OpenForms.OfType<ComMsg>().Any(), 30);
+                Assert.Contains("COM5", Bench.All(Application.OpenForms.OfType<ComMsg>().Single()).OfType<TextBoxBase>().Single().Text);
+                Application.OpenForms.OfType<ComMsg>().Single().Close();
+                Close(zone);
+            }
+        }
     }
 }
