@@ -69,19 +69,6 @@ namespace LoadAndBalanceII.Tests
             }
         }
     
-        /// <summary>
-        /// After the zone has let the port go, asks the stand-in for a word as a controller would.
-        /// </summary>
-        private static string Ask(string request)
-        {
-            using (var port = new System.IO.Ports.SerialPort("COM5") { ReadTimeout = 1000 })
-            {
-                port.Open();
-                port.Write(request + "??\r");
-                return port.ReadTo("\r").Substring(0, 5);
-            }
-        }
-
         [Fact]
         public void OneControllerIsProgrammedAndAGroupGetsTheFirstOnesValues()
         {
@@ -113,9 +100,9 @@ namespace LoadAndBalanceII.Tests
                 bench.Wait(3);
                 functions.SelectedTab = functions.TabPages["monitorTab"];
                 Bench.All(zone).OfType<SplitContainer>().First().ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Close Zone").PerformClick();
-                Assert.Equal("A8001", Ask(">F4y1000"));
-                Assert.Equal("A8001", Ask(">F6o0004"));
-                Assert.Equal("A8001", Ask(">F6y1000"));
+                Assert.Equal("A8001", Bench.Ask(">F4y1000"));
+                Assert.Equal("A8001", Bench.Ask(">F6o0004"));
+                Assert.Equal("A8001", Bench.Ask(">F6y1000"));
                 balance.Close();
             }
         }

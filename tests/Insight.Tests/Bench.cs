@@ -81,6 +81,33 @@ namespace Insight.Tests
             return target;
         }
 
+        /// <summary>
+        /// Opens COM5, polls, and opens the first controller found, with the test's SZ1025B data
+        /// sheet and protocol where the program looks for them.
+        /// </summary>
+        public void OpenController()
+        {
+            Provide("SZ1025BcontrollerV310.ds");
+            Provide("SZ1025BV0310.rtf");
+            OpenPort();
+            Poll(240);
+            Menu("controllerTSMI").DropDownItems[0].PerformClick();
+        }
+
+        /// <summary>
+        /// With the port let go, asks the stand-in as a controller would: the reply's first five
+        /// characters.
+        /// </summary>
+        public static string Ask(string request)
+        {
+            using (var port = new System.IO.Ports.SerialPort("COM5") { ReadTimeout = 1000 })
+            {
+                port.Open();
+                port.Write(request + "??\r");
+                return port.ReadTo("\r").Substring(0, 5);
+            }
+        }
+
         public T Find<T>(string name) where T : Control
         {
             return (T)Form.Controls.Find(name, true).Single();

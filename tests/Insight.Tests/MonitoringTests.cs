@@ -8,11 +8,7 @@ namespace Insight.Tests
     {
         private static MonitorDisplay OpenMonitoring(Bench bench)
         {
-            bench.Provide("SZ1025BcontrollerV310.ds");
-            bench.Provide("SZ1025BV0310.rtf");
-            bench.OpenPort();
-            bench.Poll(240);
-            bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
+            bench.OpenController();
             var tab = bench.Find<TabControl>("tabs").TabPages.OfType<MonitorDisplay>().Single();
             bench.Find<TabControl>("tabs").SelectedTab = tab;
             return tab;

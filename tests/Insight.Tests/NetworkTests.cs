@@ -28,11 +28,7 @@ namespace Insight.Tests
         {
             using (var bench = new Bench("F3:SZ1025B:0310"))
             {
-                bench.Provide("SZ1025BcontrollerV310.ds");
-                bench.Provide("SZ1025BV0310.rtf");
-                bench.OpenPort();
-                bench.Poll(240);
-                bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
+                bench.OpenController();
                 Assert.Equal(new[] { "Network", "Monitoring", "Schedules", "Programming" },
                     bench.Find<TabControl>("tabs").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray());
                 bench.Menu("protocolTSMI").PerformClick();

@@ -14,11 +14,7 @@ namespace Insight.Tests
 
         private static ParamTab OpenParameters(Bench bench, int parameter)
         {
-            bench.Provide("SZ1025BcontrollerV310.ds");
-            bench.Provide("SZ1025BV0310.rtf");
-            bench.OpenPort();
-            bench.Poll(240);
-            bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
+            bench.OpenController();
             bench.Menu("parametersTSMI").PerformClick();
             var tab = bench.Find<TabControl>("tabs").TabPages.OfType<ParamTab>().Single();
             bench.Find<TabControl>("tabs").SelectedTab = tab;

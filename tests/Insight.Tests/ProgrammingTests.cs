@@ -11,11 +11,7 @@ namespace Insight.Tests
         {
             using (var bench = new Bench("F3:SZ1025B:0310", "F3:T:0=82D0"))
             {
-                bench.Provide("SZ1025BcontrollerV310.ds");
-                bench.Provide("SZ1025BV0310.rtf");
-                bench.OpenPort();
-                bench.Poll(240);
-                bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
+                bench.OpenController();
                 var tab = bench.Find<TabControl>("tabs").TabPages.OfType<ProgramTab>().Single();
                 bench.Find<TabControl>("tabs").SelectedTab = tab;
                 var cooling = Bench.All(tab).OfType<EditPDC>().Single().Controls.OfType<TextBox>().Single();

@@ -11,11 +11,7 @@ namespace Insight.Tests
         {
             using (var bench = new Bench("F3:SZ1025B:0310", "F3:E:0=81E0", "F3:P:6=8014"))
             {
-                bench.Provide("SZ1025BcontrollerV310.ds");
-                bench.Provide("SZ1025BV0310.rtf");
-                bench.OpenPort();
-                bench.Poll(240);
-                bench.Menu("controllerTSMI").DropDownItems[0].PerformClick();
+                bench.OpenController();
                 var tab = bench.Find<TabControl>("tabs").TabPages.OfType<Schedule>().Single();
                 bench.Find<TabControl>("tabs").SelectedTab = tab;
                 var pages = Bench.All(tab).OfType<TabControl>().First();

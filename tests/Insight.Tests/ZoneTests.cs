@@ -37,19 +37,6 @@ namespace LoadAndBalanceII.Tests
             Bench.All(zone).OfType<SplitContainer>().First().ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Close Zone").PerformClick();
         }
 
-        /// <summary>
-        /// After the zone has let the port go, asks the stand-in for a word as a controller would.
-        /// </summary>
-        private static string Ask(string request)
-        {
-            using (var port = new SerialPort("COM5") { ReadTimeout = 1000 })
-            {
-                port.Open();
-                port.Write(request + "??\r");
-                return port.ReadTo("\r");
-            }
-        }
-
         [Fact]
         public void StartedZoneShowsTheControllersValuesAndWritesItsProgram()
         {
@@ -67,7 +54,7 @@ namespace LoadAndBalanceII.Tests
                 Bench.All(tab).OfType<Button>().Single(b => b.Text == "Write").PerformClick();
                 bench.Wait(2);
                 Close(zone);
-                Assert.Equal("A8001", Ask(">F3o0004").Substring(0, 5));
+                Assert.Equal("A8001", Bench.Ask(">F3o0004"));
             }
         }
 
@@ -88,7 +75,7 @@ namespace LoadAndBalanceII.Tests
                 Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
                 bench.Wait(8);
                 Close(zone);
-                Assert.Equal("A8080", Ask(">F3g0100").Substring(0, 5));
+                Assert.Equal("A8080", Bench.Ask(">F3g0100"));
             }
         }
     
@@ -112,7 +99,7 @@ namespace LoadAndBalanceII.Tests
                 bench.Wait(2);
                 Close(zone);
                 Assert.NotEqual("8000", written);
-                Assert.Equal("A" + written, Ask(">F3u0010").Substring(0, 5));
+                Assert.Equal("A" + written, Bench.Ask(">F3u0010"));
             }
         }
     
@@ -132,7 +119,7 @@ namespace LoadAndBalanceII.Tests
                 Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
                 bench.Wait(8);
                 Close(zone);
-                Assert.Equal("A8040", Ask(">F3g0008").Substring(0, 5));
+                Assert.Equal("A8040", Bench.Ask(">F3g0008"));
             }
         }
     
