@@ -7,7 +7,8 @@ controllers on the other end. Each controller has an address, a model ID and a v
 answers the ASCII protocol from a table of 16-bit words per parameter and position that writes
 change. Run with LD_PRELOAD=libptyserial.so in the program (ptyserial.c) so that Mono can open
 the pseudo-terminal. A controller also answers the framed (DR2) protocol from its own BACnet-style
-objects: its device properties, display texts and files.
+objects: its device properties, display texts and files. After the ASCII A0080 command a
+controller is in its bootloader, which keeps program memory and EEPROM.
 
     device.py --link COM5 --controller 0A:4020:1014 --controller 0C:SZ1025B:0310 --word 0A:A:0=81F4
 """
@@ -78,6 +79,9 @@ class Controller:
         self.texts = {self.INFO_TEXT: "", self.ABOUT_TEXT: ""}
         self.branding_mode = 2
         self.files = {f: bytearray() for f in self.FILES}
+        self.bootloader = False
+        self.program = bytearray(b"\xff" * 0x10000)
+        self.eeprom = bytearray(b"\xff" * 0x10000)
         if model.isdigit():
             self.files[1302] = user_database(int(model), bytes(range(64)))
 
@@ -131,6 +135,9 @@ class Controller:
         if command.startswith("A0001") and len(command) == 9:
             self.address = int(command[7:9], 16)
             return None
+        if command.startswith("A0080"):
+            self.bootloader = True
+            return "A\r"
         try:
             if len(rest) == 4:
                 return reply(self.read(letter.upper(), int(rest, 16)))
@@ -221,6 +228,33 @@ class Controller:
         return struct.pack("<H", self.UNKNOWN_OBJECT)
 
 
+def boot_reply(data=b""):
+    """A bootloader reply: 'A', the data in hex and a checksum that makes the byte sum 0."""
+    return "A" + (data + bytes([-sum(data) & 0xFF])).hex().upper() + "\r" if data else "A\r"
+
+
+def bootloader(controller, packet):
+    """Answers one bootloader packet: address, command, position, address high and low,
+    length, data (all bytes) and a checksum that makes the byte sum 0."""
+    if sum(packet) & 0xFF:
+        return None
+    command, pos, where, length, data = packet[1], packet[2], packet[3] << 8 | packet[4], packet[5], packet[6:-1]
+    memory = controller.eeprom if command in (3, 4) else controller.program
+    if command in (0, 3):       # read
+        return boot_reply(bytes(memory[where:where + length]))
+    if command in (1, 4):       # write: a program block is written a quarter (pos) at a time
+        start = where + (16 * pos if command == 1 else 0)
+        memory[start:start + len(data)] = data
+    elif command == 2:          # erase length blocks of 64 bytes
+        memory[where:where + 64 * length] = b"\xff" * (64 * length)
+    elif command == 5:          # run the user program: no reply
+        controller.bootloader = False
+        return None
+    elif command == 6 and controller.eeprom[0xFFFF] == 0:
+        controller.bootloader = False   # reset into the user program, as its EEPROM flag says
+    return boot_reply()
+
+
 def dr2_reply(address, encoded_base64, command, payload):
     """A DR2 response frame: '<' AA '|' z|Z LLLL CCCC PAYLOAD RRRR KK CR."""
     command |= 0x8000
@@ -246,6 +280,11 @@ class Line:
         controller = next((c for c in self.controllers if c.address == address), None)
         if controller is None:
             return None
+        if controller.bootloader:
+            try:
+                return bootloader(controller, bytes.fromhex(text[1:]))
+            except ValueError:
+                return None
         if kk != "??" and kk != checksum(body):
             return "N02\r"
         if body[2:4] in ("|z", "|Z"):

@@ -892,12 +892,12 @@ namespace Insight
                 using (StreamReader fo = new StreamReader(new FileStream(fileDiag.FileName, FileMode.Open, FileAccess.Read)))
                 {
                     m_FileLen = 0;
-                    // The text box is filled first and its lines are then used as the file. CR is
-                    // appended so that Lines splits per record.
+                    // The text box is filled first and its lines are then used as the file. LF is
+                    // appended so that Lines splits per record (Mono's text box does not split on CR).
                     while (fo.Peek() >= 0)
                     {
                         string l = fo.ReadLine();
-                        richTextBox1.AppendText(l + "\r");
+                        richTextBox1.AppendText(l + "\n");
                         m_FileLen += l.Length;
                     }
                 }
