@@ -8,7 +8,8 @@ answers the ASCII protocol from a table of 16-bit words per parameter and positi
 change. Run with LD_PRELOAD=libptyserial.so in the program (ptyserial.c) so that Mono can open
 the pseudo-terminal. A controller also answers the framed (DR2) protocol from its own BACnet-style
 objects: its device properties, display texts and files. After the ASCII A0080 command a
-controller is in its bootloader, which keeps program memory and EEPROM.
+controller is in its bootloader, which keeps program memory and EEPROM. With --zigbee it also
+plays a ZigBee gateway (short address 0000, or FFFF for the one attached) and two nodes.
 
     device.py --link COM5 --controller 0A:4020:1014 --controller 0C:SZ1025B:0310 --word 0A:A:0=81F4
 """
@@ -264,12 +265,49 @@ def dr2_reply(address, encoded_base64, command, payload):
     return "<" + text + checksum(text) + "\r"
 
 
+class ZigbeeNode:
+    """A ZigBee node's settings, by command code, as the hex text a get returns."""
+    def __init__(self, short, device_type, children, obdavio, ieee):
+        self.values = {0x00: children, 0x01: "0105", 0x02: device_type, 0x03: "1234", 0x04: obdavio,
+                       0x06: "000A", 0x07: ieee, 0x08: "00000800", 0x0D: "C8" + "0000", 0x16: "000B",
+                       0x17: short}
+
+    def handle(self, command):
+        """'z' CC gets a setting; 'Z' CC param sets it (0E and 0F reset the network)."""
+        code = int(command[1:3], 16)
+        if command[0] == "z":
+            if code not in self.values:
+                return "N01\r"
+            payload = self.values[code]
+            length = "%02X" % (len(payload) + 4)
+            return "A" + length + payload + checksum(length + payload) + "\r"
+        if code in (0x0E, 0x0F):
+            return "A\r"
+        if code in self.values and len(command) > 3:
+            self.values[code] = command[3:]
+            return "A\r"
+        return "N01\r"
+
+
+def zigbee_network():
+    return {0x0000: ZigbeeNode("0000", "0", "1A2B3C4D", "", "0807060504030201"),
+            0x1A2B: ZigbeeNode("1A2B", "1", "", "F3", "1817161514131211"),
+            0x3C4D: ZigbeeNode("3C4D", "2", "", "F4", "2827262524232221")}
+
+
 class Line:
-    def __init__(self, controllers):
+    def __init__(self, controllers, zigbee=None):
         self.controllers = controllers
+        self.zigbee = zigbee or {}
 
     def frame(self, text):
         """Answers one frame (CR dropped), or None when no controller has its address."""
+        if text.startswith("%") and self.zigbee and len(text) >= 10:
+            body, kk = text[1:-2], text[-2:]
+            node = self.zigbee.get(0 if body[:4] == "FFFF" else int(body[:4], 16))
+            if node is None:
+                return None
+            return node.handle(body[4:]) if kk == checksum(body) else "N02\r"
         if not text.startswith(">") or len(text) < 5:
             return None
         body, kk = text[1:-2], text[-2:]
@@ -304,6 +342,7 @@ def main():
                         help="ADDRESS(hex):MODEL:VERSION(4 digits)[:MODEL NAME]")
     parser.add_argument("--word", action="append", default=[],
                         help="a starting value: ADDRESS(hex):PARAMETER:POSITION=WORD(hex)")
+    parser.add_argument("--zigbee", action="store_true", help="also play a ZigBee gateway and nodes")
     args = parser.parse_args()
     controllers = []
     for spec in args.controller:
@@ -314,7 +353,7 @@ def main():
         address, letter, pos = place.split(":")
         controller = next(c for c in controllers if c.address == int(address, 16))
         controller.write(letter.upper(), 1 << int(pos), int(value, 16))
-    line = Line(controllers)
+    line = Line(controllers, zigbee_network() if args.zigbee else None)
 
     master, slave = os.openpty()
     tty.setraw(slave)

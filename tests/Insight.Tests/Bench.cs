@@ -13,7 +13,8 @@ namespace Insight.Tests
     /// <summary>
     /// The program as a user starts it: a fresh working folder (Datasheets/, Protocol/), the device
     /// stand-in playing controllers on a pseudo-terminal linked there as COM5, and the main window.
-    /// Each argument is a controller (ADDRESS:MODEL:VERSION) or a starting word (ADDRESS:PARAMETER:POSITION=WORD).
+    /// Each argument is a controller (ADDRESS:MODEL:VERSION), a starting word
+    /// (ADDRESS:PARAMETER:POSITION=WORD), or --zigbee for a ZigBee gateway and nodes.
     /// </summary>
     internal sealed class Bench : IDisposable
     {
@@ -25,6 +26,11 @@ namespace Insight.Tests
         /// </summary>
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.No;
+        /// <summary>
+        /// How many 50 ms ticks a message box stays before it is answered.
+        /// </summary>
+        public int Patience;
+        private readonly Dictionary<Form, int> boxAges = new Dictionary<Form, int>();
         /// <summary>
         /// The file that the next open or save dialog picks, once it has been shown for a tick.
         /// </summary>
@@ -58,7 +64,7 @@ namespace Insight.Tests
             Directory.CreateDirectory(Path.Combine(Folder, "Protocol"));
             string args = Path.Combine(Root, "stubs", "device.py") + " --link " + Path.Combine(Folder, "COM5")
                 + " --link " + Path.Combine(Folder, "Protocol", "COM5")
-                + string.Concat(controllers.Select(c => (c.Contains("=") ? " --word " : " --controller ") + c));
+                + string.Concat(controllers.Select(c => c == "--zigbee" ? " " + c : (c.Contains("=") ? " --word " : " --controller ") + c));
             device = Process.Start(new ProcessStartInfo("python3", args) { UseShellExecute = false, RedirectStandardOutput = true });
             device.StandardOutput.ReadLine();
             Directory.SetCurrentDirectory(Folder);
@@ -193,6 +199,9 @@ namespace Insight.Tests
         {
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
             {
+                boxAges[box] = boxAges.TryGetValue(box, out int age) ? age + 1 : 1;
+                if (boxAges[box] <= Patience)
+                    continue;
                 Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                 box.DialogResult = Answer;
             }
