@@ -65,16 +65,11 @@ namespace LoadAndBalanceII.Tests
             using (var window = new Form())
             {
                 var zone = StartZone(bench, window, "COM5:243:SZ1018:310");
-                var controller = zone.getControllerList().Single();
-                controller.Checked = true;
-                var ovrd = Bench.All(zone).OfType<OverrideFunctions>().First(o => o.Index == 0);
-                var functions = (TabControl)ovrd.Parent.Parent;
-                functions.SelectedTab = (TabPage)ovrd.Parent;
-                Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1018Type.Percent;
-                Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
-                Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
-                bench.Wait(8);
-                Close(zone);
+                Override(bench, zone, ControllerType.SZ1018, ovrd =>
+                {
+                    Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1018Type.Percent;
+                    Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
+                });
                 Assert.Equal("A8080", Bench.Ask(">F3g0100"));
             }
         }
@@ -110,15 +105,11 @@ namespace LoadAndBalanceII.Tests
             using (var window = new Form())
             {
                 var zone = StartZone(bench, window, "COM5:243:SZ2182:310");
-                zone.getControllerList().Single().Checked = true;
-                var ovrd = Bench.All(zone).OfType<OverrideFunctions>().First(o => o.Index == 0);
-                ((TabControl)ovrd.Parent.Parent).SelectedTab = (TabPage)ovrd.Parent;
-                Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "controllerTypeBox").SelectedItem = ControllerType.SZ2182;
-                ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanCheck")).Checked = true;
-                ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanOnCheck")).Checked = true;
-                Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
-                bench.Wait(8);
-                Close(zone);
+                Override(bench, zone, ControllerType.SZ2182, ovrd =>
+                {
+                    ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanCheck")).Checked = true;
+                    ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanOnCheck")).Checked = true;
+                });
                 Assert.Equal("A8040", Bench.Ask(">F3g0008"));
             }
         }
@@ -137,6 +128,54 @@ namespace LoadAndBalanceII.Tests
                 Assert.Contains("COM5", Bench.All(Application.OpenForms.OfType<ComMsg>().Single()).OfType<TextBoxBase>().Single().Text);
                 Application.OpenForms.OfType<ComMsg>().Single().Close();
                 Close(zone);
+            }
+        }
+    
+        /// <summary>
+        /// Starts the first override panel on the zone's only controller, set up by choose.
+        /// </summary>
+        private static void Override(Bench bench, Zone zone, ControllerType type, System.Action<OverrideFunctions> choose)
+        {
+            zone.getControllerList().Single().Checked = true;
+            var ovrd = Bench.All(zone).OfType<OverrideFunctions>().First(o => o.Index == 0);
+            ((TabControl)ovrd.Parent.Parent).SelectedTab = (TabPage)ovrd.Parent;
+            Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "controllerTypeBox").SelectedItem = type;
+            choose(ovrd);
+            Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
+            bench.Wait(8);
+            Close(zone);
+        }
+
+        [Fact]
+        public void MaxCoolAirflowWithTheControllersPidSendsCommandJ()
+        {
+            using (var bench = new Bench(false, "F3:SZ1025B:0310"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ1025B:310");
+                Override(bench, zone, ControllerType.SZ1025B, ovrd =>
+                {
+                    Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1025Type.MaxCoolCFM;
+                    ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "internalPidCheck")).Checked = true;
+                });
+                Assert.Equal("A8001", Bench.Ask(">F3j0002"));
+                Assert.Equal("A8000", Bench.Ask(">F3j0001"));
+            }
+        }
+
+        [Fact]
+        public void SZ1143BPercentOverrideDrivesAO1()
+        {
+            using (var bench = new Bench(false, "F3:SZ1143B:0310"))
+            using (var window = new Form())
+            {
+                var zone = StartZone(bench, window, "COM5:243:SZ1143B:310");
+                Override(bench, zone, ControllerType.SZ1143B, ovrd =>
+                {
+                    Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1143Type.Percent;
+                    Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
+                });
+                Assert.Equal("A8080", Bench.Ask(">F3g0100"));
             }
         }
     }
