@@ -129,8 +129,10 @@ class Controller:
                     self.words[(letter, p)] = value
 
     def handle(self, command):
-        """Answers one request (what follows the address, checksum dropped), or None."""
-        letter, rest = command[0], command[1:]
+        """Answers one request (what follows the address, checksum dropped), or None. An
+        extended character before the parameter letter is part of the parameter's name."""
+        extended = command[0] if command[0] in "{|(+)<->" else ""
+        letter, rest = command[len(extended)], command[len(extended) + 1:]
         if command == "a0003":
             return reply("V" + self.version + self.model)
         if command.startswith("A0001") and len(command) == 9:
@@ -141,14 +143,14 @@ class Controller:
             return "A\r"
         try:
             if len(rest) == 4:
-                return reply(self.read(letter.upper(), int(rest, 16)))
+                return reply(self.read(extended + letter.upper(), int(rest, 16)))
             if len(rest) == 8 and letter.isupper():
-                self.write(letter, int(rest[:4], 16), int(rest[4:], 16))
+                self.write(extended + letter, int(rest[:4], 16), int(rest[4:], 16))
                 return "A\r"
             if letter.islower():
-                return reply(self.extended.get(letter.upper() + rest, "00000000"))
+                return reply(self.extended.get(extended + letter.upper() + rest, "00000000"))
             if len(rest) > 8:
-                self.extended[letter + rest[:-8]] = rest[-8:]
+                self.extended[extended + letter + rest[:-8]] = rest[-8:]
                 return "A\r"
         except ValueError:
             return "N07\r"
