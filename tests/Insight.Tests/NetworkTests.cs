@@ -96,5 +96,18 @@ namespace Insight.Tests
                 Assert.Equal("Serial Port is Closed", bench.Find<Label>("portStatus").Text);
             }
         }
+    
+        [Fact]
+        public void FileOpenLoadsADataSheet()
+        {
+            using (var bench = new Bench("F3:SZ1025B:0310"))
+            {
+                bench.OpenPort();
+                bench.FileToChoose = bench.Provide("SZ1025BcontrollerV310.ds");
+                bench.Menu("openTSMI").PerformClick();
+                Assert.Equal(new[] { "Network", "Monitoring", "Schedules", "Programming" },
+                    bench.Find<TabControl>("tabs").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray());
+            }
+        }
     }
 }
