@@ -28,7 +28,9 @@ namespace LoadAndBalanceII
         public MainForm()
         {
             Text = "Test And Balance";
-            Size = new Size(1024, 700);
+            // Wide enough for a zone's 1192-pixel function tabs, where its designer sets the two
+            // override panels side by side.
+            Size = new Size(1214, 700);
             zoneTabs.Name = "zoneTabs";
             zoneTabs.Dock = DockStyle.Fill;
             portBox.Name = "portBox";
@@ -239,7 +241,14 @@ namespace LoadAndBalanceII
             foreach (ProgramDisplaySection tab in controller.getProgramTabs())
                 tabs.TabPages.Add(tab);
             window.Controls.Add(tabs);
-            window.FormClosing += delegate { tabs.TabPages.Clear(); };
+            // The tabs go back scrolled to their top: Mono measures a scrolled tab's content from
+            // where it stands, and a zone's Group Program would not scroll to the template's end.
+            window.FormClosing += delegate
+            {
+                foreach (ProgramDisplaySection tab in tabs.TabPages)
+                    tab.AutoScrollPosition = Point.Empty;
+                tabs.TabPages.Clear();
+            };
             window.Show(this);
         }
 

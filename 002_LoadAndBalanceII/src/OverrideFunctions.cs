@@ -34,7 +34,9 @@ namespace LoadAndBalanceII
         public OverrideFunctions()
         {
             FlowLayoutPanel panel = new FlowLayoutPanel();
-            panel.Dock = DockStyle.Fill;
+            // The controls wrap within the zone designer's 553-pixel panel, less its border and this
+            // panel's margin; the zone's AutoScroll shows what runs below the tab.
+            panel.Width = 548;
             controllerTypeBox.Name = "controllerTypeBox";
             controllerTypeBox.DropDownStyle = ComboBoxStyle.DropDownList;
             foreach (ControllerType type in types)
@@ -69,6 +71,7 @@ namespace LoadAndBalanceII
                 new Label { Text = "Setpoint:", AutoSize = true }, setpointBox,
                 startStopButton, groupCountLabel });
             Controls.Add(panel);
+            panel.Height = panel.GetPreferredSize(new System.Drawing.Size(panel.Width, 0)).Height;
             controllerTypeBox.SelectedIndexChanged += new EventHandler(controllerTypeBox_SelectedIndexChanged);
             controllerTypeBox.SelectedIndex = 0;
         }

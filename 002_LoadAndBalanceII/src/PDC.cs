@@ -10,7 +10,7 @@ namespace LoadAndBalanceII
     /// tab, that reads and writes its value in the ASCII protocol. The hide modifiers added to it
     /// decide when the controller shows it.
     /// </summary>
-    abstract class PDC : Control, OBDAVIOPoint
+    abstract class PDC : Panel, OBDAVIOPoint
     {
         private ArrayList hidePoints = new ArrayList();
         private bool isVisible = true;

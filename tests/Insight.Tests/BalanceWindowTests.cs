@@ -86,8 +86,8 @@ namespace LoadAndBalanceII.Tests
                 var window = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Program SZ1018-5-244");
                 var minimum = (CheckBox)Bench.All(tab).OfType<CheckPDC>().Single(p => p.ToString().StartsWith("Enable Minimum Position")).Controls[0];
                 Assert.True(((CheckBox)Bench.All(tab).OfType<CheckPDC>().First().Controls[0]).Checked);
-                minimum.Checked = true;
-                Bench.All(tab).OfType<Button>().Single(b => b.Text == "Write").PerformClick();
+                Bench.Shown(minimum).Checked = true;
+                Bench.Shown(Bench.All(tab).OfType<Button>().Single(b => b.Text == "Write")).PerformClick();
                 bench.Wait(2);
                 window.Close();
 
@@ -95,8 +95,9 @@ namespace LoadAndBalanceII.Tests
                 var functions = Bench.All(zone).OfType<TabControl>().Single(t => t.Name == "functionTabs");
                 functions.SelectedTab = functions.TabPages["programTab"];
                 var group = Bench.All(zone).OfType<CheckBox>().Single(c => c.Text == "SZ1018-5-246");
-                group.Checked = true;
-                Bench.All(zone).OfType<Button>().First(b => b.Text == "Write All").PerformClick();
+                Bench.Shown(group).Checked = true;
+                Bench.Shown(minimum);
+                Bench.Shown(Bench.All(zone).OfType<Button>().First(b => b.Text == "Write All")).PerformClick();
                 bench.Wait(3);
                 functions.SelectedTab = functions.TabPages["monitorTab"];
                 Bench.All(zone).OfType<SplitContainer>().First().ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Close Zone").PerformClick();

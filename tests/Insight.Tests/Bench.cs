@@ -132,6 +132,30 @@ namespace Insight.Tests
             }
         }
 
+        /// <summary>
+        /// The control as a user reaches it: it has a size and, scrolled into view where a control
+        /// around it scrolls, lies within each control around it up to its tab page.
+        /// </summary>
+        public static T Shown<T>(T control) where T : Control
+        {
+            Assert.True(control.Width > 0 && control.Height > 0, control.Name + " has no size");
+            var around = new List<Control>();
+            for (Control parent = control.Parent; parent != null && !(around.LastOrDefault() is TabPage); parent = parent.Parent)
+                around.Add(parent);
+            var scroller = around.OfType<ScrollableControl>().FirstOrDefault(s => s.AutoScroll);
+            if (scroller != null)
+            {
+                // Mono's ScrollControlIntoView places a nested control by its parent's coordinates.
+                var at = scroller.PointToClient(control.Parent.PointToScreen(control.Location));
+                scroller.AutoScrollPosition = new System.Drawing.Point(at.X - scroller.AutoScrollPosition.X, at.Y - scroller.AutoScrollPosition.Y);
+                Application.DoEvents();
+            }
+            var place = control.Parent.RectangleToScreen(control.Bounds);
+            foreach (var parent in around)
+                Assert.True(parent.RectangleToScreen(parent.ClientRectangle).Contains(place), control.Name + " lies outside " + parent.Name);
+            return control;
+        }
+
         public ToolStripMenuItem Menu(string name)
         {
             return Items(Find<MenuStrip>("mainStrip").Items).Single(i => i.Name == name);

@@ -16,6 +16,8 @@ namespace LoadAndBalanceII.Tests
         {
             var zone = new Zone(new ArrayList { new SerialPort("COM5") });
             zone.addController(ControllerFactory.Instance.getController(controller));
+            // As large as the Test And Balance window, which holds a zone's two override panels.
+            window.Size = new System.Drawing.Size(1214, 700);
             var tabs = new TabControl { Dock = DockStyle.Fill };
             tabs.TabPages.Add(zone);
             zone.CloseClick += (sender, e) =>
@@ -67,8 +69,8 @@ namespace LoadAndBalanceII.Tests
                 var zone = StartZone(bench, window, "COM5:243:SZ1018:310");
                 Override(bench, zone, ControllerType.SZ1018, ovrd =>
                 {
-                    Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1018Type.Percent;
-                    Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
+                    Field<ComboBox>(ovrd, "overrideTypeBox").SelectedItem = Override1018Type.Percent;
+                    Field<NumericUpDown>(ovrd, "percentBox").Value = 50;
                 });
                 Assert.Equal("A8080", Bench.Ask(">F3g0100"));
             }
@@ -107,8 +109,8 @@ namespace LoadAndBalanceII.Tests
                 var zone = StartZone(bench, window, "COM5:243:SZ2182:310");
                 Override(bench, zone, ControllerType.SZ2182, ovrd =>
                 {
-                    ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanCheck")).Checked = true;
-                    ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "fanOnCheck")).Checked = true;
+                    Field<CheckBox>(ovrd, "fanCheck").Checked = true;
+                    Field<CheckBox>(ovrd, "fanOnCheck").Checked = true;
                 });
                 Assert.Equal("A8040", Bench.Ask(">F3g0008"));
             }
@@ -139,11 +141,19 @@ namespace LoadAndBalanceII.Tests
             zone.getControllerList().Single().Checked = true;
             var ovrd = Bench.All(zone).OfType<OverrideFunctions>().First(o => o.Index == 0);
             ((TabControl)ovrd.Parent.Parent).SelectedTab = (TabPage)ovrd.Parent;
-            Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "controllerTypeBox").SelectedItem = type;
+            Field<ComboBox>(ovrd, "controllerTypeBox").SelectedItem = type;
             choose(ovrd);
-            Bench.All(ovrd).OfType<Button>().Single(b => b.Name == "startStopButton").PerformClick();
+            Field<Button>(ovrd, "startStopButton").PerformClick();
             bench.Wait(8);
             Close(zone);
+        }
+
+        /// <summary>
+        /// An override panel's control, as a user sees it on the Override tab.
+        /// </summary>
+        private static T Field<T>(OverrideFunctions ovrd, string name) where T : Control
+        {
+            return Bench.Shown((T)Bench.All(ovrd).Single(c => c.Name == name));
         }
 
         [Fact]
@@ -155,8 +165,8 @@ namespace LoadAndBalanceII.Tests
                 var zone = StartZone(bench, window, "COM5:243:SZ1025B:310");
                 Override(bench, zone, ControllerType.SZ1025B, ovrd =>
                 {
-                    Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1025Type.MaxCoolCFM;
-                    ((CheckBox)Bench.All(ovrd).Single(c => c.Name == "internalPidCheck")).Checked = true;
+                    Field<ComboBox>(ovrd, "overrideTypeBox").SelectedItem = Override1025Type.MaxCoolCFM;
+                    Field<CheckBox>(ovrd, "internalPidCheck").Checked = true;
                 });
                 Assert.Equal("A8001", Bench.Ask(">F3j0002"));
                 Assert.Equal("A8000", Bench.Ask(">F3j0001"));
@@ -172,8 +182,8 @@ namespace LoadAndBalanceII.Tests
                 var zone = StartZone(bench, window, "COM5:243:SZ1143B:310");
                 Override(bench, zone, ControllerType.SZ1143B, ovrd =>
                 {
-                    Bench.All(ovrd).OfType<ComboBox>().Single(c => c.Name == "overrideTypeBox").SelectedItem = Override1143Type.Percent;
-                    Bench.All(ovrd).OfType<NumericUpDown>().Single(c => c.Name == "percentBox").Value = 50;
+                    Field<ComboBox>(ovrd, "overrideTypeBox").SelectedItem = Override1143Type.Percent;
+                    Field<NumericUpDown>(ovrd, "percentBox").Value = 50;
                 });
                 Assert.Equal("A8080", Bench.Ask(">F3g0100"));
             }
