@@ -27,6 +27,16 @@ namespace LoadAndBalanceII
 
 
         /// <summary>
+        /// Reads with the scaling that the write message uses, so that a value written back as it
+        /// was read stays the same.
+        /// </summary>
+        public override void processOBDAVIOReadData(string readData)
+        {
+            Text = Format.DecimalScale(Format.obdavioStringToInt(readData).ToString(), currRange.Min, currRange.Max,
+                currRange.ScaleMin, currRange.ScaleMax, currRange.Decimals, false, isDifferential);
+        }
+
+        /// <summary>
         /// The message is the parameter, then the bit mask, then the text scaled from the current
         /// range's scale limits to its raw limits.
         /// </summary>

@@ -59,6 +59,16 @@ namespace LoadAndBalanceII.Tests
             var calibration = Field<TempPDC>(tab, "Setpoint Calibration");
             Assert.Equal("-25", calibration.Text);
             Assert.Equal("R0400" + "01FF", calibration.getOBDAVIOWriteMsg());
+
+            // A differential offset (SZ1018's calibration): raw 0 is no offset, and a value read
+            // is written back as the same word.
+            tab = Program("COM5:243:SZ1018:310");
+            var offset = Insight.Tests.Bench.All(tab).OfType<TempPDC>().Single(p => p.ToString() == "Calibration Offset C11");
+            Read(tab, new Dictionary<string, string>());
+            Assert.Equal("0", offset.Text);
+            Read(tab, new Dictionary<string, string> { { "C11", "0005" } });
+            Assert.Equal("-2.9", offset.Text);
+            Assert.Equal("C0800" + "0005", offset.getOBDAVIOWriteMsg());
         }
 
         [Fact]
