@@ -8,7 +8,9 @@ answers the ASCII protocol from a table of 16-bit words per parameter and positi
 change. Run with LD_PRELOAD=libptyserial.so in the program (ptyserial.c) so that Mono can open
 the pseudo-terminal. A controller also answers the framed (DR2) protocol from its own BACnet-style
 objects: its device properties, display texts and files. After the ASCII A0080 command a
-controller is in its bootloader, which keeps program memory and EEPROM. With --zigbee it also
+controller is in its bootloader, which keeps program memory and EEPROM. The holiday parameter H
+also comes as a period (01 to 0C) and a position mask of two digits each, and each period keeps
+its own words. A frame that it cannot parse is ignored. With --zigbee it also
 plays a ZigBee gateway (short address 0000, or FFFF for the one attached) and two nodes.
 
     device.py --link COM5 --controller 0A:4020:1014 --controller 0C:SZ1025B:0310 --word 0A:A:0=81F4
@@ -142,6 +144,10 @@ class Controller:
             self.bootloader = True
             return "A\r"
         try:
+            if letter.upper() == "H" and len(rest) in (4, 8) and 1 <= int(rest[:2], 16) <= 12 and int(rest[2:4], 16):
+                # A holiday period: H, the period (01 to 0C) and a position mask, two digits each.
+                # Each period keeps its own words, as the parameter H01 to H0C.
+                letter, rest = letter + rest[:2], "00" + rest[2:]
             if len(rest) == 4:
                 return reply(self.read(extended + letter.upper(), int(rest, 16)))
             if len(rest) == 8 and letter.isupper():
@@ -378,7 +384,10 @@ def main():
         pending += os.read(master, 4096).decode("latin-1")
         while "\r" in pending:
             text, pending = pending.split("\r", 1)
-            answer = line.frame(text)
+            try:
+                answer = line.frame(text)
+            except (IndexError, ValueError, struct.error):
+                answer = None   # a controller ignores a frame that it cannot parse
             if answer:
                 os.write(master, answer.encode("latin-1"))
 

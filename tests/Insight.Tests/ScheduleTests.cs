@@ -30,12 +30,26 @@ namespace Insight.Tests
                 Bench.All(schedules).OfType<Button>().Single(b => b.Name == "0").PerformClick();
                 bench.Pump(() => monday.Text == "09:30");
 
+                // Holiday 1: two periods (month, day, days) written read back.
+                var queue = (System.Collections.ArrayList)typeof(Schedule).GetField("msgList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tab);
+                var holiday = pages.TabPages.Cast<TabPage>().Single(p => p.Text == "Holiday 1");
+                pages.SelectedTab = holiday;
+                var periods = Bench.All(holiday).OfType<HTextBox>().Take(6).ToArray();
+                var written = new[] { "12", "25", "2", "7", "4", "1" };
+                bench.Pump(() => queue.Count == 0 && periods.All(p => p.Text != ""));
+                for (int i = 0; i < periods.Length; i++)
+                    periods[i].Text = written[i];
+                Bench.All(holiday).OfType<Button>().Single(b => b.Name == "3").PerformClick();
+                bench.Pump(() => queue.Count == 0);
+                Bench.All(holiday).OfType<Button>().Single(b => b.Name == "2").PerformClick();
+                bench.Pump(() => queue.Count == 0 && periods.All(p => p.Text != ""));
+                Assert.Equal(written, periods.Select(p => p.Text).ToArray());
+
                 var clock = pages.TabPages.Cast<TabPage>().Single(p => Bench.All(p).Any(c => c.Text == "To PC Time"));
                 pages.SelectedTab = clock;
                 Bench.All(clock).OfType<Button>().Single(b => b.Text == "To PC Time").PerformClick();
                 var date = Bench.All(clock).OfType<TextBox>().Single(t => t.Name == "Date");
                 var read = Bench.All(clock).OfType<Button>().Single(b => b.Name == "6");
-                var queue = (System.Collections.ArrayList)typeof(Schedule).GetField("msgList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tab);
                 bench.Pump(() => queue.Count == 0);
                 date.Text = "";
                 read.PerformClick();
