@@ -54,6 +54,8 @@ namespace Insight.Tests
                 date.Text = "";
                 read.PerformClick();
                 bench.Pump(() => date.Text != "");
+                // The clock read goes on to read the standalone-holiday flag.
+                bench.Pump(() => queue.Count == 0);
                 Assert.Equal(System.DateTime.Now.ToString("MM-dd-yy"), date.Text);
                 Assert.Equal(System.DateTime.Now.DayOfWeek.ToString(), Bench.All(clock).OfType<ComboBox>().Single(c => c.Name == "Day").Text);
                 Assert.Empty(bench.Messages);
