@@ -35,7 +35,7 @@ namespace LoadAndBalanceII
         {
             FlowLayoutPanel panel = new FlowLayoutPanel();
             // The controls wrap within the zone designer's 553-pixel panel, less its border and this
-            // panel's margin; the zone's AutoScroll shows what runs below the tab.
+            // panel's margin; the AutoScroll that the designer sets shows what runs below the tab.
             panel.Width = 548;
             controllerTypeBox.Name = "controllerTypeBox";
             controllerTypeBox.DropDownStyle = ComboBoxStyle.DropDownList;
