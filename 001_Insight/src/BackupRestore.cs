@@ -250,12 +250,17 @@ namespace Insight
                 // consistent file.
                 this.ReinitializeDeviceStartBackup();
 
-                BackupFile.FileBytes = this.obdavioBus.ReadFile(this.Address,
-                    ObdavioBACnetObjectInstance.SRVBN_OBJINST_USER_NVM_BACKUP_RESTORE_FILE,this.chunkSize, bw); 
-
-                // End backup is sent even when cancelled during the read, so the device leaves
-                // backup mode.
-                this.ReinitializeDeviceEndBackup();
+                try
+                {
+                    BackupFile.FileBytes = this.obdavioBus.ReadFile(this.Address,
+                        ObdavioBACnetObjectInstance.SRVBN_OBJINST_USER_NVM_BACKUP_RESTORE_FILE,this.chunkSize, bw); 
+                }
+                finally
+                {
+                    // End backup is sent even when cancelled during the read, so the device leaves
+                    // backup mode.
+                    this.ReinitializeDeviceEndBackup();
+                }
 
                 bw.ReportProgress(0, new BackupRestoreStatus("Backup done"));
 
@@ -272,20 +277,25 @@ namespace Insight
                 // then wait and warm start.
                 this.ReinitializeDeviceStartRestore();
 
-                szStatus = "Erasing Factory Backup-Restore File.";
-                bw.ReportProgress(0, new BackupRestoreStatus(szStatus));
-                this.EraseFactBackupRestoreFile();
+                try
+                {
+                    szStatus = "Erasing Factory Backup-Restore File.";
+                    bw.ReportProgress(0, new BackupRestoreStatus(szStatus));
+                    this.EraseFactBackupRestoreFile();
 
-                szStatus = "Writig User Backup File.";
-                bw.ReportProgress(0, new BackupRestoreStatus(szStatus));
-                this.obdavioBus.WriteFile(this.Address,
-                    ObdavioBACnetObjectInstance.SRVBN_OBJINST_USER_NVM_BACKUP_RESTORE_FILE, 
-                    this.chunkSize, this.BackupFile.FileBytes, bw);
-
-                szStatus = "Performing End Restore.";
-                // This status text is overwritten before being reported, so this step shows no
-                // message of its own.
-                this.ReinitializeDeviceEndRestore();
+                    szStatus = "Writig User Backup File.";
+                    bw.ReportProgress(0, new BackupRestoreStatus(szStatus));
+                    this.obdavioBus.WriteFile(this.Address,
+                        ObdavioBACnetObjectInstance.SRVBN_OBJINST_USER_NVM_BACKUP_RESTORE_FILE, 
+                        this.chunkSize, this.BackupFile.FileBytes, bw);
+                }
+                finally
+                {
+                    szStatus = "Performing End Restore.";
+                    // This status text is overwritten before being reported, so this step shows no
+                    // message of its own.
+                    this.ReinitializeDeviceEndRestore();
+                }
 
                 szStatus = "Please wait " + RESTOTE_TO_RESTART_TIME_SECONDS.ToString() 
                     + "Seconds. Device will Warm-Start.";
