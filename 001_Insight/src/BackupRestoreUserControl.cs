@@ -298,6 +298,7 @@ namespace Insight
                     catch (Exception ex)
                     {
                         this.statusMessage(true, "Failed to read controller info: " + ex.Message);
+                        return;
                     }
                     finally
                     {
