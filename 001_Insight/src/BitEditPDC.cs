@@ -15,7 +15,7 @@ namespace Insight
             // Options start two characters past the last quote, skipping the quote and the
             // following separator; empty entries are dropped, so positions shift if a value is
             // blank.
-            string PDCOptions = input.Trim().Substring(input.LastIndexOf('"')+2);
+            string PDCOptions = input.Trim().Substring(input.Trim().LastIndexOf('"')+2);
             string[] options = PDCOptions.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 
             format = new ValueFmtr();
