@@ -138,10 +138,10 @@ namespace Insight
             {
                 int HB = bit.getDataHB();
                 int LB = bit.getDataLB();
-                // intData is reduced cumulatively, so each field sees the value already truncated
-                // by earlier fields; order of addBitPDC calls matters.
-                intData %= 1 << (HB + 1);
-                bit.setData(intData >> LB);
+                // Each field reduces its own copy of intData, so the order of addBitPDC calls
+                // does not matter.
+                int fieldData = intData % (1 << (HB + 1));
+                bit.setData(fieldData >> LB);
             }
         }
 
