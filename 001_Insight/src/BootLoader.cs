@@ -246,10 +246,10 @@ namespace Insight
                     SAddr = Addr - (Addr % 64);
                     initPacket(1, (byte)16, SAddr);//restore packet to default erased
                     CAddr = Addr;
-                    while (Li < LBytes)
+                    while (CAddr < (SAddr + 64) && Li < LBytes)
                     {
-                        // Index into Packet: 12 header chars plus 2 chars per address offset. It
-                        // has no bound against the packet end.
+                        // Index into Packet: 12 header chars plus 2 chars per address offset. The
+                        // loop stops at the packet end.
                         ret = 12 + 2 * (CAddr - SAddr);
                         Packet[ret] = (byte)Line[2 * Li];
                         Packet[ret + 1] = (byte)Line[2 * Li + 1];
@@ -257,6 +257,11 @@ namespace Insight
                         CAddr++;
                     }
                     PBytes = LBytes;
+                    if (Li < LBytes)
+                    {
+                        MState = 4;
+                        return (int)ProgramFlags.SEND_P;
+                    }
                     break;				//go on to next line
 
                 // The line was used up exactly at the packet end, so the next line starts a fresh
@@ -392,6 +397,10 @@ namespace Insight
                 try
                 {
                     bytes_read = serialPort1.Read(ch, 0, 1);
+                }
+                catch (TimeoutException)
+                {
+                    return (int)ComErrors.ERROR_READ_TIMEOUT;
                 }
                 catch (Exception)
                 {

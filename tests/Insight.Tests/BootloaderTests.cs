@@ -32,7 +32,9 @@ namespace Insight.Tests
 
                 byte[] data = Enumerable.Range(0, 32).Select(i => (byte)(i * 7)).ToArray();
                 string hex = Path.Combine(bench.Folder, "program.hex");
-                File.WriteAllLines(hex, new[] { Record(0x400, data.Take(16).ToArray()), Record(0x410, data.Skip(16).ToArray()), ":00000001FF" });
+                // The last record starts in a later 64-address block and runs on into the next one.
+                byte[] across = Enumerable.Range(1, 16).Select(i => (byte)i).ToArray();
+                File.WriteAllLines(hex, new[] { Record(0x400, data.Take(16).ToArray()), Record(0x410, data.Skip(16).ToArray()), Record(0x478, across), ":00000001FF" });
                 ((Button)Bench.All(tab).Single(c => c.Name == "switchToBldr")).PerformClick();
                 bench.FileToChoose = hex;
                 ((Button)Bench.All(tab).Single(c => c.Name == "opnFileBtn")).PerformClick();
@@ -44,6 +46,9 @@ namespace Insight.Tests
                 byte[] read = { 0xF3, 0, 0, 0x04, 0x00, 32 };
                 port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
                 Assert.Equal("A" + string.Concat(data.Select(b => b.ToString("X2"))), port.ReadTo("\r").Substring(0, 65));
+                read = new byte[] { 0xF3, 0, 0, 0x04, 0x78, 16 };
+                port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
+                Assert.Equal("A" + string.Concat(across.Select(b => b.ToString("X2"))), port.ReadTo("\r").Substring(0, 33));
 
                 ((Button)Bench.All(tab).Single(c => c.Name == "resetBtn")).PerformClick();
                 Assert.Equal("Reset Success", status.Text);
