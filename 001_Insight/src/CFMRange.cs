@@ -51,6 +51,8 @@ namespace Insight
             KPos = kp;
             JCmnd = jc;
             JPos = jp;
+            setMin(RawLow);
+            setMax(RawHigh);
             isCFMRange(true);
         }
 
