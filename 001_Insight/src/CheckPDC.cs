@@ -83,6 +83,9 @@ namespace Insight
         public CheckPDC(int colSpan, string ParamName, Position position, string text)
         {
             this.colSpan = colSpan;
+            this.param = ParamName;
+            this.pos = position.ToString();
+            this.hidePoints = new ArrayList();
             this.Text = text;
             this.Font = new Font(Font.Name, 10);
             AutoSize = true;  
