@@ -176,7 +176,7 @@ namespace Insight
         
         public void setData(string data)
         {
-            double val, tol;
+            double val, tol, cur;
             // The value arrives as a hex string; bit 15 acts as a sign flag: set means positive
             // and is cleared, clear means negative. For example "8005" gives 5 and "0005" gives
             // -5.
@@ -195,9 +195,9 @@ namespace Insight
             {
                 val = format.realScale(t, currRange.getScaleMin(), currRange.getScaleMax(), currRange.getMin(), currRange.getMax(), currRange.getDecPlaces(), true, currRange.isDiff());
                 
-                if (textbox.Text != "")
+                if (textbox.Text != "" && double.TryParse(textbox.Text, out cur))
                 {
-                    val = val - double.Parse(textbox.Text);
+                    val = val - cur;
                     val = Math.Abs(val);
                     // Tolerance is half a unit in the last shown decimal place; with 2 decimals it
                     // is 5/10^3 = 0.005, so smaller differences leave the user's text alone.
@@ -209,7 +209,7 @@ namespace Insight
                 }
                 else
                 {
-                    // An empty box is always filled from the controller value.
+                    // An empty or non-numeric box is always filled from the controller value.
                     this.setRealData(t);
                 }
             }
