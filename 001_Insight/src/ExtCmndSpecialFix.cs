@@ -20,7 +20,7 @@ namespace Insight
 
         public static bool   HasFix = false;
 
-        public static Regex ProtocolParamRx = new Regex(@".*Parameter[\s]*""(?'par'[\S]{1,2})"".*:\s*(?'desc'[.]*)");
+        public static Regex ProtocolParamRx = new Regex(@".*Parameter[\s]*""(?'par'[\S]{1,2})"".*:\s*(?'desc'.*)");
 
         /// <summary>
         /// A character not in the list gives IndexOf -1. That index is below ReplaceChars.Length,
@@ -114,7 +114,7 @@ namespace Insight
                 param = param.Replace(offendingChar, replaceChar);
             }
             if (HasFix)
-                MessageBox.Show("Param: ", param);
+                Console.WriteLine("Param: {0}", param);
 
             return param;
         }
