@@ -130,8 +130,8 @@ namespace Insight
             // through.
             Regex firstUpperCaseVal = new Regex(@"^[a-z|A-z]+(?<Val>[\d]+)");
             matchedModelString = "";
-            // A leading "V" or "v" is dropped before comparing, so "V01.014" from the device
-            // matches "01.014" in the file. The JSON entries must be written without the "V".
+            // A leading "V" or "v" is dropped before comparing, on both the device string and the
+            // file entries, so "V01.014" and "01.014" match either way.
             if (versionString.ToUpper().StartsWith("V"))
             {
                 versionString = versionString.Substring(1);
@@ -154,7 +154,8 @@ namespace Insight
                         {
                             foreach (String version in model.Versions)
                             {
-                                if (versionString.Equals(version))
+                                string fileVersion = version.ToUpper().StartsWith("V") ? version.Substring(1) : version;
+                                if (versionString.Equals(fileVersion))
                                 {
                                     // Save this matched string. In case we need to further process the 
                                     // model string for other variations.
@@ -207,11 +208,14 @@ namespace Insight
 
             String newLine;
             // Also reads ub_configure2.json and writes serconfig.json in the working directory. A
-            // missing file throws out of this method.
-            OBDAVIOConfigure readConfig = JsonConvert.DeserializeObject<OBDAVIOConfigure>(File.ReadAllText("ub_configure2.json"));
+            // missing file is skipped.
+            if (File.Exists("ub_configure2.json"))
+            {
+                OBDAVIOConfigure readConfig = JsonConvert.DeserializeObject<OBDAVIOConfigure>(File.ReadAllText("ub_configure2.json"));
 
-            newLine = JsonConvert.SerializeObject(readConfig);
-            File.WriteAllText("serconfig.json", newLine);
+                newLine = JsonConvert.SerializeObject(readConfig);
+                File.WriteAllText("serconfig.json", newLine);
+            }
 
             return featureString;
         }
