@@ -973,13 +973,13 @@ namespace Insight
                         {
                             if (dataFile.isValid)
                             {
-                                // dataFile.version is never assigned in this loop, so it stays 0.
-                                // That means any lower-version candidate with a positive version
-                                // replaces the current one.
+                                // dataFile.version records the current candidate's version, so
+                                // only a higher lower-version candidate replaces it.
                                 if (temp.version > dataFile.version)
                                 {
                                     dataFile.path = temp.path;
                                     dataFile.name = temp.name;
+                                    dataFile.version = temp.version;
                                     dataFile.isValid = true;
                                 }
                             }
@@ -987,6 +987,7 @@ namespace Insight
                             {
                                 dataFile.path = temp.path;
                                 dataFile.name = temp.name;
+                                dataFile.version = temp.version;
                                 dataFile.isValid = true;
                             }
                         }
@@ -1063,6 +1064,7 @@ namespace Insight
                                 {
                                     dataFile.path = temp.path;
                                     dataFile.name = temp.name;
+                                    dataFile.version = temp.version;
                                     dataFile.isValid = true;
                                 }
                             }
@@ -1070,6 +1072,7 @@ namespace Insight
                             {
                                 dataFile.path = temp.path;
                                 dataFile.name = temp.name;
+                                dataFile.version = temp.version;
                                 dataFile.isValid = true;
                             }
                         }
