@@ -370,6 +370,11 @@ namespace Insight
 
 		private void graphPoint_Click(Object sender,EventArgs e)
 		{		
+			if(myForm.Visible)
+			{
+				myForm.Activate();
+				return;
+			}
 			graphPoint(true);
 			SetSize();
 			zg1.Validate();
