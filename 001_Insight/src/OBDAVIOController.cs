@@ -143,8 +143,9 @@ namespace Insight
             c.Top = this.Height - c.Height;
             ToolTip toolTip = new ToolTip();
             toolTip.Show("Press Enter to set the address", c, 3000);
-            // A handler is attached each time the menu is used, so repeated use runs the key
-            // handler more than once per key.
+            // The handler is detached before it is attached, so repeated use of the menu still
+            // runs the key handler once per key.
+            c.KeyPress -= new KeyPressEventHandler(c_KeyPress);
             c.KeyPress += new KeyPressEventHandler(c_KeyPress);
         }
 
@@ -158,7 +159,13 @@ namespace Insight
                     {
                         // The typed value is decimal and is sent as at least two hex digits, so 26
                         // goes out as "1A".
-                        int newAddress = short.Parse(c.Text);
+                        short parsedAddress;
+                        if (!short.TryParse(c.Text, out parsedAddress))
+                        {
+                            MessageBox.Show("Invalid address.");
+                            return;
+                        }
+                        int newAddress = parsedAddress;
                         string newAddrStr  = newAddress.ToString("X");
                         if (newAddrStr.Length < 2)
                         {
