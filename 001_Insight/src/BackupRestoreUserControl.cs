@@ -113,7 +113,16 @@ namespace Insight
                 {
                     // Only a backup writes a file; it is saved after the controller reports
                     // success, so a failed or cancelled backup leaves nothing on disk.
-                    backupFile.SaveToDisk();
+                    try
+                    {
+                        backupFile.SaveToDisk();
+                    }
+                    catch (Exception ex)
+                    {
+                        this.statusMessage(true, "File write failure: " + ex.Message);
+                        updateButtons();
+                        return 0;
+                    }
                 }
                 // Reading the controller again after success shows its details as they now stand;
                 // the success text is shown only if that read still finds a valid controller.

@@ -214,7 +214,7 @@ namespace Insight
             catch (Exception e)
             {
                 status = "File write failure: " + e.ToString();
-                return;
+                throw;
             }
         }
 
