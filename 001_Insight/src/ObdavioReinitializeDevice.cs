@@ -20,15 +20,15 @@ namespace Insight
 
         /// <summary>
         /// Layout: state as two bytes, password length as two bytes, then the password text. The
-        /// buffer is sized by character count, so a password whose default-encoding byte count
-        /// exceeds its length overruns the copy.
+        /// buffer and the length field use the password's default-encoding byte count.
         /// </summary>
         public byte[] requestPayload()
         {
-            byte[] payload = new byte[4 + password.Length];
+            byte[] passwordBytes = Encoding.Default.GetBytes(password);
+            byte[] payload = new byte[4 + passwordBytes.Length];
             BitConverter.GetBytes((UInt16)state).CopyTo(payload, 0);
-            BitConverter.GetBytes((UInt16)password.Length).CopyTo(payload, 2);
-            Encoding.Default.GetBytes(password).CopyTo(payload, 4);
+            BitConverter.GetBytes((UInt16)passwordBytes.Length).CopyTo(payload, 2);
+            passwordBytes.CopyTo(payload, 4);
             return payload;
         }
 
