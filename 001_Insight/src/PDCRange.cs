@@ -29,8 +29,7 @@ namespace Insight
         /// </summary>
         public PDCRange()
         { 
-            // The hide list is created only by this constructor and the single-string one. After
-            // either four- or five-argument constructor, addHideRangePDC fails on a null list.
+            // The hide list is created by every constructor, so addHideRangePDC always has a list.
             hidePoints = new ArrayList();
             min = 0;
             // With no description the raw range is 0..255 and the scaled range is the same, so a
@@ -51,6 +50,7 @@ namespace Insight
         /// <param name="sMax">The Scale Maximum</param>
         public PDCRange(string Min, string Max, string sMin, string sMax)
         {
+            hidePoints = new ArrayList();
             min = double.Parse(Min);
             max = double.Parse(Max);
             Smin = double.Parse(sMin);
@@ -65,6 +65,7 @@ namespace Insight
         /// </summary>
         public PDCRange(string Min, string Max, string sMin, string sMax, int dec)
         {
+            hidePoints = new ArrayList();
             min = double.Parse(Min);
             max = double.Parse(Max);
             Smin = double.Parse(sMin);
@@ -255,7 +256,7 @@ namespace Insight
             {
                 // The older form is rebuilt as "name:number", with the limits in fields 2 and 3.
                 hPoint = new HidePoint(fields[0] + ":" + fields[1]);
-                hPoint.setLimits(fields[2], fields[3].Trim(')').Trim(';'));
+                hPoint.setLimits(fields[2], fields[3].Trim(';').Trim(')'));
             }
             hidePoints.Add(hPoint);
             hasHidePDC = true;
