@@ -173,6 +173,12 @@ namespace Insight
                 // outputs and checkbox states.
                 drawComponents(top, left, offSet);
 
+                // Rebuild the position rows for the parameter that is still selected.
+                if (ParamBox.SelectedItem != null)
+                {
+                    paramBox_SelectedIndexChanged(ParamBox, EventArgs.Empty);
+                }
+
             } // end window changed if
 
         } // End of method ReDrawComponents()
@@ -384,6 +390,8 @@ namespace Insight
             {
                 if (selected[i].Checked)
                 {
+                    try
+                    {
                     Parameter p = ((Parameter)ParamBox.SelectedItem);
                     Position posParam = p.getPositionList()[i];
 
@@ -408,6 +416,12 @@ namespace Insight
                     //ex. ">00T01005E00" or ">00T0102F0CF0"
                     //ex. ">00TA8002EDD668000
                     msgList.Add(">" + msg + format.getCheckSum(msg));
+                    }
+                    catch (Exception)
+                    {
+                        MessageBox.Show("Parameter Position Problem!");
+                        selected[i].Checked = false;
+                    }
 
                 }// End of if checked
 
@@ -712,6 +726,11 @@ namespace Insight
             catch (Exception)
             {
 
+            }
+
+            if (i >= selected.Length)
+            {
+                return;
             }
 
             // Replies containing "N0" or a bare "A" are shown as they arrived, without parsing.

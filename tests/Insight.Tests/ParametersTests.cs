@@ -40,6 +40,12 @@ namespace Insight.Tests
                 bench.Pump(() => !selected[1].Checked);
                 Assert.Equal("822B", Field<Label[]>(tab, "outBoxRaw")[1].Text);
                 Assert.Equal("55.5", Field<Label[]>(tab, "outBoxScaled")[1].Text);
+
+                // A larger window lays the rows out again, and they stay on the tab.
+                bench.Form.Height += 100;
+                var variable = Field<Label[]>(tab, "varLabel")[1];
+                Assert.Contains(variable, tab.Controls.Cast<Control>());
+                Assert.NotEqual("", variable.Text);
                 Assert.Empty(bench.Messages);
             }
         }
