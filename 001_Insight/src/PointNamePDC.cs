@@ -23,7 +23,7 @@ namespace Insight
         {
             //(colSpan, boldText, text)
             //(\"0\" displays(?)
-            string[] fields = input.Substring(input.LastIndexOf("(")).Split(',');
+            string[] fields = input.Substring(input.IndexOf("(")).Split(new char[] { ',' }, 3);
             hidePoints = new ArrayList();
 
             try
