@@ -22,7 +22,9 @@ namespace Insight
         {
             //(colSpan, boldText, text)
             //(Fields[0],Fields[1],Fields[2]) = \"4\" true \"Demand Limit Control State:\" 
-            string[] fields = input.Substring(input.LastIndexOf("(")).Split(',');
+            int firstQuote = input.IndexOf("\"");
+            int start = firstQuote < 0 ? input.LastIndexOf("(") : input.LastIndexOf("(", firstQuote);
+            string[] fields = input.Substring(start).Split(new char[] { ',' }, 3);
 
             try
             {
