@@ -422,6 +422,7 @@ namespace Insight
             activePDCList = parent.getActivePDCList();
             msgList.Clear();
             rspList.Clear();
+            msgCount = 0;
             var maxSerialOpenAttempts = 100;
             var portOpen = false;
             if (!serialPort1.IsOpen)
@@ -619,6 +620,10 @@ namespace Insight
         /// </summary>
         private void updateDisplay()
         {
+            if (currPD == null)
+            {
+                return;
+            }
             foreach (PDC p in currPD.getHidePDCList())
             {
                 if (currPDCName != null)
@@ -829,7 +834,7 @@ namespace Insight
                                                 if (temphp.getData() >= h.getLowLimit()
                                                     && temphp.getData() <= h.getHighLimit())
                                                 {
-                                                    if (temphp.invert())
+                                                    if (h.invert())
                                                     {
                                                         showIt += "true";
                                                     }
@@ -841,7 +846,7 @@ namespace Insight
                                                 if (temphp.getData() < h.getLowLimit()
                                                     || temphp.getData() > h.getHighLimit())
                                                 {
-                                                    if (temphp.invert())
+                                                    if (h.invert())
                                                     {
                                                         showIt += "false";
                                                     }
@@ -920,7 +925,7 @@ namespace Insight
                                                 if (temphp.getData() >= h.getLowLimit()
                                                     && temphp.getData() <= h.getHighLimit())
                                                 {
-                                                    if (temphp.invert())
+                                                    if (h.invert())
                                                     {
                                                         showIt += "true";
                                                     }
@@ -932,7 +937,7 @@ namespace Insight
                                                 if (temphp.getData() < h.getLowLimit()
                                                     || temphp.getData() > h.getHighLimit())
                                                 {
-                                                    if (temphp.invert())
+                                                    if (h.invert())
                                                     {
                                                         showIt += "false";
                                                     }
