@@ -45,8 +45,8 @@ namespace Insight
                     // The first line is expected to hold "for <name> V<version>". The name is the
                     // text before the first 'V', and a version shorter than 6 characters gets one
                     // "0" added.
-                    var x = currLine.Substring(currLine.IndexOf("for") + 3);
-                    if (currLine.Contains("V"))
+                    var x = currLine.Substring(Math.Min(currLine.IndexOf("for") + 3, currLine.Length));
+                    if (x.Contains("V"))
                     {
                         ProtocolName = x.Substring(0, x.IndexOf('V')).Trim();
                         ProtocolVersion = x.Substring(x.IndexOf('V')).Trim();
@@ -145,7 +145,7 @@ namespace Insight
 
         /// <summary>
         /// Both lists are cleared before the new text is parsed. The name and version stay the same
-        /// unless the new first line contains 'V'.
+        /// unless the part of the new first line read as name and version contains 'V'.
         /// </summary>
         public void ReloadTXT(string inputText)
         {
