@@ -1181,7 +1181,7 @@ namespace Insight
 						writeProgress.Value = 0;
 						writingPanel.Visible = false;
 					}
-					else if(count < writeProgress.Maximum)
+					else if(writeProgress.Value < writeProgress.Maximum)
 					{
 						writeProgress.Value++;
 					}
@@ -1493,6 +1493,8 @@ namespace Insight
 		private void toPCTimeBtn_Click(object sender, EventArgs e)
 		{
 			schedTimer.Enabled = false;
+			msgList.Clear();
+			msgCount = 0;
             DateTime temp;
             temp = new DateTime();
             temp = DateTime.Now;
@@ -1504,9 +1506,9 @@ namespace Insight
             msgList.Add("P0002" + min);
             string sec = (temp.Second + 32768).ToString("X");
             msgList.Add("P0001" + sec);
-            // Assumes the short date splits on '/' as month/day/year with a four-digit year. Other
-            // culture formats break the split or the year cut and throw.
-            string[] tDate = temp.Date.ToShortDateString().Split(new char[] {'/'});
+            // The date is formatted invariantly as month/day/year with a four-digit year, then
+            // split on '/'.
+            string[] tDate = temp.Date.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(new char[] {'/'});
             tDate[2] = tDate[2].Substring(2);
             Date.Text = tDate[0] + "-" + tDate[1] + "-" + tDate[2];
 			for(int i = 0; i < tDate.Length; i++)
@@ -1524,7 +1526,7 @@ namespace Insight
 				message = ">" + message + format.getCheckSum(message);
 				msgList[i] = message;
 			}
-			SerialMode = 8;
+			SerialMode = 7;
 			schedTimer.Enabled = true;
 		}
 
