@@ -152,9 +152,10 @@ namespace Insight
                 double fdata = format.realScale(idata, this.currRange.getScaleMin(), this.currRange.getScaleMax(), this.currRange.getMin(), this.currRange.getMax(), this.currRange.getDecPlaces(), true, currRange.isDiff());
 
                 //!< Only change the values if a difference is detected, preserves user input decimal places if they change since differences are not calculated with displayed value but unscaled resolution's precision
-                if (this.textbox.Text != "")
+                double shown;
+                if (this.textbox.Text != "" && double.TryParse(this.textbox.Text, out shown))
                 {
-                    fdata -= double.Parse(this.textbox.Text);
+                    fdata -= shown;
                     fdata = Math.Abs(fdata);
                     double precision = (5 / Math.Pow(10, this.currRange.getDecPlaces() + 1));
                     if (fdata > precision)
