@@ -43,7 +43,8 @@ namespace Insight
             if (data[2].Contains("\""))
             {
                 display = data[2].Substring(data[2].IndexOf("\"") + 1);
-                display = display.Substring(0, display.IndexOf("\""));
+                if (display.IndexOf("\"") >= 0)
+                    display = display.Substring(0, display.IndexOf("\""));
             }
             else
             {
