@@ -70,8 +70,8 @@ namespace Insight
                     split[4] = split[4].Trim(new Char[] { ';' }).Trim(new Char[] { ')' });
                     units.Text = split[4].Trim(new Char[] { ')' }).Trim(new Char[] { '\"' });
                 }
-                split[3] = split[3].Trim(new Char[] { '\"' });
-                label.Text = split[3].Trim().Trim(new Char[] { ')' });
+                split[3] = split[3].Trim().Trim(new Char[] { ';' }).Trim(new Char[] { ')' });
+                label.Text = split[3].Trim(new Char[] { '\"' });
 
                 label.Font = new Font(label.Font.Name, 10);
                 units.Font = new Font(units.Font.Name, 10);
