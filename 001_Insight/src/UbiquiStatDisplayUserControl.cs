@@ -172,8 +172,9 @@ namespace Insight
                 ubiquiStatImageLoader.Cancel();
                 programmingInProgress = false;
 
+                updateButtonStates();
                 startCancelButton.Enabled = false;
-
+                return;
             }
             else
             {
@@ -298,7 +299,7 @@ namespace Insight
                     catch (Exception e)
                     {
                         statusMessage(true, "Failed to read controller info: " + e.Message);
-
+                        return;
                     }
                     finally
                     {
@@ -308,8 +309,7 @@ namespace Insight
 
 
 
-                    // Clearing the box here also removes a message left by a failed firmware read
-                    // in the catch above, and the code still goes on to the support check.
+                    // The box is cleared here, before the support check.
                     messageRichTextBox.Clear();
                     validController = true;
 
