@@ -1599,10 +1599,9 @@ namespace Insight
         CheckSumFull = CheckSumFull + DestAdd[i];
       }
       // A set adds 0x5A, the code of 'Z', and then sums the parameter. A get adds 0x7A, the code
-      // of 'z', and leaves out any parameter. This only matches the letter in the message while
-      // SerialMode agrees with the case of ZBCOMMANDLETTER used to build it. Every caller keeps
-      // that rule: mode 2 goes with ToUpper and mode 1 with the lowercase letter.
-      if (SerialMode == 2)     // Command
+      // of 'z', and leaves out any parameter. The choice follows the command letter in the
+      // message itself.
+      if (CommandType == ZBCOMMANDLETTER.ToUpper())     // Command
       {
         CheckSumFull = CheckSumFull + 0x5a;
         CheckSumFull = CheckSumFull + Command[0];
@@ -1638,6 +1637,10 @@ namespace Insight
           Thread.Sleep(1);
           Serial_Port.Write(message);
           Serial_Port.Write(check_message);
+          while (Serial_Port.BytesToWrite > 0)
+          {
+            Thread.Sleep(1);
+          }
           Serial_Port.DiscardInBuffer();
           Serial_Port.DiscardOutBuffer();
           // The carriage return ends the frame. It is written after the second discard so that the
@@ -1727,6 +1730,11 @@ namespace Insight
       {
         String message = (String)(reqList[currCount]);
         sendCommand(message);
+        // Keeps one entry per request so replies stay paired by index.
+        if (respList.Count <= currCount)
+        {
+          respList.Add("");
+        }
         currCount++;
         ZigBeeTimer.Enabled = true;
       }
@@ -1735,8 +1743,7 @@ namespace Insight
         currCount = 0;
         rspCount = 0;
         // Must run before the lists are cleared, since it pairs reqList[i] with respList[i].
-        // SerialMode is read here as last set by a button, so every queued request is treated the
-        // same way, as get or as set.
+        // Each request is treated as get or set by its own command letter.
         processZBCommnadResponse();
         respList.Clear();
         reqList.Clear();
@@ -1744,7 +1751,7 @@ namespace Insight
     }
 
     /// <summary>
-    /// Interprets the replies collected for the queued requests. In get mode (1) the reply is
+    /// Interprets the replies collected for the queued requests. For a get request the reply is
     /// checked first. It is taken as a frame char, then two hex digits giving the length of the
     /// remaining text, then the payload, then two trailing chars. After the check, only the payload
     /// is used, by command code.
@@ -1764,7 +1771,7 @@ namespace Insight
         // in sendCommand must not change. For example "%FFFFz17" gives 0x17, which is
         // ShortAddress.
         Int32 CommandrCode = Int32.Parse(Req.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
-        if (SerialMode == 1)                            // Get
+        if (Req.Substring(5, 1) == ZBCOMMANDLETTER)     // Get
         {
           if(Resp.Length >= 4)
           {
@@ -1949,9 +1956,9 @@ namespace Insight
             MessageBox.Show("Error processing response");
           }
         }
-        else if (SerialMode == 2)                                // Command
+        else if (Req.Substring(5, 1) == ZBCOMMANDLETTER.ToUpper())       // Command
         {
-          // In set mode (2), only a trimmed reply of "A" counts as success. Anything else pops a
+          // For a set request, only a trimmed reply of "A" counts as success. Anything else pops a
           // message, once per reply in respList.
           if (Resp.Trim() != "A")
           {
