@@ -57,7 +57,7 @@ namespace Insight
                 }
                 else
                 {
-                    setMin(spl[6]);
+                    setMin(spl[12]);
                 }
                 if (spl[13].Trim().Equals(""))
                 {
@@ -65,7 +65,7 @@ namespace Insight
                 }
                 else
                 {
-                    setMax(spl[7]);
+                    setMax(spl[13]);
                 }
             }//end scaling
             else
