@@ -183,7 +183,7 @@ namespace Insight
         /// </summary>
         public override void setCalcData(string calcData)
         {
-            switch (calcIndex-1)
+            switch ((calcIndex-1 == 4 && calcList.Count == 5) ? 5 : calcIndex-1)
             {
                 case 0: //Shape
                     {
