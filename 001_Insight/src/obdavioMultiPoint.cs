@@ -135,9 +135,10 @@ namespace Insight
                 }
                 catch (Exception ex)
                 {
-                    // A failed parse adds no condition but the point is still added below, leaving
-                    // the two lists out of step.
+                    // A failed parse adds neither the condition nor its point, keeping the two
+                    // lists in step.
                     MessageBox.Show("Error setting PointCondition in obdavioMultiPoint");
+                    return;
                 }
 
 
