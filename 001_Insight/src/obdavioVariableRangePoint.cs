@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Insight
 {
@@ -11,6 +12,7 @@ namespace Insight
         private int calcIndex;                                          //!< keeps track of current calculation for hasNextCalcMsg = false; Data used to calculate high and low scales
         private double lowScale, highScale;						        //!< Lowest and highest scaled values
         private int decPoint;                                           //!< Location of decimal point for display; rawData scaling for VariableRange is not affected by this factor, but the displayed data is.
+        private List<int> calcKinds = new List<int>();                  //!< Kind of each queued calc message (0 = low scale, 1 = high scale, 2 = decimal location)
 
         public obdavioVariableRangePoint(string input)                      // standard constructor
         {
@@ -68,11 +70,12 @@ namespace Insight
             //Parse command msgs or other
             data[2] = data[2].Substring(data[2].IndexOf('"') + 1);
             data[2] = data[2].Substring(0, data[2].IndexOf('"')); //low scale (needs 2 hex)
-            // Blank calc fields are skipped, so fewer messages may be queued and case numbers in
-            // setCalcData then shift to earlier meanings.
+            // Blank calc fields are skipped, so fewer messages may be queued; calcKinds records
+            // what each queued message reads.
             if (!data[2].Trim().Equals(""))
             {
                 this.addCalcMessage(data[2]);
+                this.calcKinds.Add(0);
             }
 
             data[3] = data[3].Substring(data[3].IndexOf('"') + 1);
@@ -80,6 +83,7 @@ namespace Insight
             if (!data[3].Trim().Equals(""))
             {
                 this.addCalcMessage(data[3]);
+                this.calcKinds.Add(1);
             }
 
             data[4] = data[4].Substring(data[4].IndexOf('"') + 1);
@@ -87,6 +91,7 @@ namespace Insight
             if (!data[4].Trim().Equals(""))
             {
                 this.addCalcMessage(data[4]);
+                this.calcKinds.Add(2);
             }
 
             this.init();
@@ -137,7 +142,7 @@ namespace Insight
         public override void setCalcData(string calcData)
         {
             int data;
-            switch (this.calcIndex - 1)
+            switch ((this.calcIndex > 0 && this.calcIndex - 1 < this.calcKinds.Count) ? this.calcKinds[this.calcIndex - 1] : -1)
             {
                 case (0): //!< Low scale (needs hex)
                     // Bit 0x8000 set means a positive magnitude in the low bits and clear means
