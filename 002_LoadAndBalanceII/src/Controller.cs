@@ -156,10 +156,11 @@ namespace LoadAndBalanceII {
 
         private void Controller_Layout(object sender, LayoutEventArgs e) {
             
-            // The width is recalculated only when it matches neither target width, which keeps it
+            // The width is recalculated only when it differs from the target width, which keeps it
             // from being reset on every layout pass. The panel takes whichever is wider, the
             // monitor table or the header, plus 12 pixels of padding.
-            if (this.Width != (nameCheck.Width + moveBtn.Width + 12) && this.Width != (monitorPanel.Width + 12)) {
+            int targetWidth = Math.Max(monitorPanel.Width, moveBtn.Width + nameCheck.Width) + 12;
+            if (this.Width != targetWidth) {
                 if (monitorPanel.Width > (moveBtn.Width + nameCheck.Width)) {
                     this.Width = monitorPanel.Width + 12;
                 }
@@ -680,16 +681,19 @@ namespace LoadAndBalanceII {
             bool fail = false;
             foreach (MonitorPoint mp in this.monitorList) {
                 // Responses are matched to monitor points by position. A short response sets the
-                // failure flag without moving i, so every later point reads that same response;
-                // fewer responses than points throws.
+                // failure flag and is skipped; fewer responses than points also sets it.
+                if (i >= responses.Length) {
+                    fail = true;
+                    break;
+                }
                 string s = responses[i];
+                i += 1;
                 if(s.Length > 4 ) {
                     // A response of 10 or more characters loses its first 4 characters. The point
                     // then gets 4 characters starting at offset 1.
                     if(s.Length >= 10)
                         s = s.Substring(4);
                     mp.processReadResponse(s.Substring(1, 4));
-                i += 1;
                 }
                 else
                     fail = true;
