@@ -47,14 +47,14 @@ namespace LoadAndBalanceII
         {
             double actualCfm = 1;
 
-            if (!Double.TryParse(this.measuredCfmBox.Text, out actualCfm))
+            if (!Double.TryParse(this.measuredCfmBox.Text, out actualCfm) || actualCfm == 0)
             {
                 this.currCFMLabel.BackColor = Color.Orange;
                 return -1;
             }
 
             // Example: controller airflow 1000 with a measured 800 and K 1.0 gives (1000 / 800)² ×
-            // 1.0 = 1.5625. A measured 0 gives Infinity.
+            // 1.0 = 1.5625. A measured 0 returns -1.
             return Math.Pow(cfmInitial / actualCfm, 2) * kInitial;
         }
 	    #endregion

@@ -88,9 +88,17 @@ namespace LoadAndBalanceII.Tests
                 bench.Pump(() => !tab.ReadRequired && controller.CFM > 0);
                 controller.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Auto Adjust K-Factor").PerformClick();
                 var calc = Application.OpenForms.Cast<Form>().SelectMany(Bench.All).OfType<KFactorCalc>().Single();
-                Bench.All(calc).Single(c => c.Name == "measuredCfmBox").Text = (controller.CFM * 0.8).ToString();
-                ((Button)Bench.All(calc).Single(c => c.Name == "calculateBtn")).PerformClick();
+                var measured = Bench.All(calc).Single(c => c.Name == "measuredCfmBox");
+                var calculate = (Button)Bench.All(calc).Single(c => c.Name == "calculateBtn");
                 var kfactor = Bench.All(tab).OfType<EditPDC>().Single(p => p.ToString().StartsWith("K Factor "));
+                // A measured airflow of 0 gives no K factor, and nothing is written.
+                string before = kfactor.Text;
+                measured.Text = "0";
+                calculate.PerformClick();
+                Assert.Equal(before, kfactor.Text);
+
+                measured.Text = (controller.CFM * 0.8).ToString();
+                calculate.PerformClick();
                 Assert.Equal("1.56", kfactor.Text);
                 string written = kfactor.getOBDAVIOWriteMsg().Substring(5);
                 bench.Wait(2);
