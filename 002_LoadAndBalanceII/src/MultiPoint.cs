@@ -24,6 +24,7 @@ namespace LoadAndBalanceII
         }
 
         public MultiPoint(string parameter, int position, string text, string units, int scaleMin, int scaleMax, int decimals)
+            : base(parameter, position, text)
         {
             defPoint = new MonitorPoint(parameter, position, text, units, scaleMin, scaleMax, decimals);
             this.monTable = new ArrayList();
