@@ -236,10 +236,10 @@ namespace LoadAndBalanceII
                         new VariableRangePoint("{L", 6, "AI4", "\"wcd",
                         "{T", 7, "{T", 8, "{Q", 15));
 
-            // When the HidePDC condition on "S" 10 holds, the alternate °F point on "{L" 9 is
+            // When the HidePDC condition on "S" 10 holds, the alternate °F point on "{L" 6 is
             // shown instead of the pressure point.
             multiPoint1.addPoint(new HidePDC("S", 10, 0, 0, false), new AnalogPoint(
-                        "{L", 9, "AI4", "°F", 200, 1200, 1));
+                        "{L", 6, "AI4", "°F", 200, 1200, 1));
 
             addMonitorPoint(multiPoint1);
 
@@ -261,7 +261,7 @@ namespace LoadAndBalanceII
         { get { return (int)((DataPoint)dataTable[ai4TypeKey]).Data; } }
 
         /// <summary>
-        /// A raw 1 becomes Cooling and a raw 0 becomes Heating. Any other raw value is cast to the
+        /// A raw 0 becomes Cooling and a raw 1 becomes Heating. Any other raw value is cast to the
         /// enum unchanged.
         /// </summary>
         public AnalogControlType AO4ControlType
@@ -271,8 +271,8 @@ namespace LoadAndBalanceII
                 int type = (int)((DataPoint)dataTable[ao4TypeKey]).Data;
 
                 //Map obdavio values to AnalogControlType values
-                if (type == 1) type = (int)AnalogControlType.Cooling;
-                else if (type == 0) type = (int)AnalogControlType.Heating;
+                if (type == 0) type = (int)AnalogControlType.Cooling;
+                else if (type == 1) type = (int)AnalogControlType.Heating;
 
                 return (AnalogControlType)type;
             }

@@ -111,10 +111,12 @@ namespace LoadAndBalanceII.Tests
         [Fact]
         public void FanOverrideTurnsTheSZ2182FanOn()
         {
-            using (var bench = new Bench(false, "F3:SZ2182:0310"))
+            using (var bench = new Bench(false, "F3:SZ2182:0310", "F3:{L:6=8064", "F3:S:10=8001"))
             using (var window = new Form())
             {
                 var zone = StartZone(bench, window, "COM5:243:SZ2182:310");
+                // With the remote setpoint on (S 10), AI4 shows its own input in °F.
+                bench.Pump(() => Bench.All(zone.getControllerList().Single()).Any(c => c.Text == "59.2 °F"));
                 Override(bench, zone, ControllerType.SZ2182, ovrd =>
                 {
                     Field<CheckBox>(ovrd, "fanCheck").Checked = true;
