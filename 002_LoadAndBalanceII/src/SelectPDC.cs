@@ -144,7 +144,14 @@ namespace LoadAndBalanceII
             // selection and data stay unchanged.
             foreach (SelectObject obj in select.Items)
             {
-                if (tempVal == obj.Value)
+                int optVal = obj.Value;
+                int parsed;
+                if (!Int32.TryParse(obj.getValue(), out parsed) &&
+                    !Int32.TryParse(obj.getValue(), System.Globalization.NumberStyles.HexNumber, null, out optVal))
+                {
+                    continue;
+                }
+                if (tempVal == optVal)
                 {
                     select.SelectedItem = obj;
                     pdcDataChanged(this, new EventArgs());
