@@ -17,7 +17,7 @@ namespace LoadAndBalanceII
         /// </summary>
         /// <param name="defaultPoint">The point to override</param>
         public Setpoint(MonitorPoint defaultPoint) 
-            : base(defaultPoint.Parameter, defaultPoint.Position, defaultPoint.DisplayText, defaultPoint.Units, defaultPoint.Min, defaultPoint.Min, (int)defaultPoint.ScaleMin, (int)defaultPoint.ScaleMax, defaultPoint.Decimals)
+            : base(defaultPoint.Parameter, defaultPoint.Position, defaultPoint.DisplayText, defaultPoint.Units, defaultPoint.Min, defaultPoint.Max, (int)defaultPoint.ScaleMin, (int)defaultPoint.ScaleMax, defaultPoint.Decimals)
         {
             ovrdActive = false;
             ovrdValue = 0.0;
