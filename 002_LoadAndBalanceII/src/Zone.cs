@@ -834,8 +834,8 @@ namespace LoadAndBalanceII
             foreach (SZ1143B c in group)
                 {
                     ovrdMessageList.Clear();
-                    // An unmanaged port here yields a null manager. That null is only used once a
-                    // message has been built.
+                    // An unmanaged port here yields a null manager, and then no message is
+                    // queued.
                     srlManager = (PortManager)portManagerTable[c.PortName.GetHashCode()];
                     if (ovrdType == Override1143Type.InputSetpoint)
                     {
@@ -891,7 +891,7 @@ namespace LoadAndBalanceII
 
                  }
                
-                    if (ovrdMessageList.Count > 0)
+                    if (ovrdMessageList.Count > 0 && srlManager != null)
                     srlManager.addMessageToQueue(this, (string[])ovrdMessageList.ToArray(typeof(string)), 0);
             
             }
@@ -978,7 +978,7 @@ namespace LoadAndBalanceII
                         ovrdMessageList.Add(c.getAO4OverrideMessage(span));
                     }
 
-                    if (ovrdMessageList.Count > 0)
+                    if (ovrdMessageList.Count > 0 && srlManager != null)
                         srlManager.addMessageToQueue(this, (string[])ovrdMessageList.ToArray(typeof(string)), 0);
             
                 }
@@ -1027,7 +1027,8 @@ namespace LoadAndBalanceII
                             span += 4.0;
                         }
                         ovrdMessageList.Add(c.getAO1OverrideMessage(span));
-                        srlManager.addMessageToQueue(this, (string[])ovrdMessageList.ToArray(typeof(string)), 0);
+                        if (srlManager != null)
+                            srlManager.addMessageToQueue(this, (string[])ovrdMessageList.ToArray(typeof(string)), 0);
                     }
                 }
             }
