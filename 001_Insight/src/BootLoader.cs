@@ -443,7 +443,7 @@ namespace Insight
                 // checksum, so a valid packet sums to 0 mod 256.
                 for (int i = 0; i < b; i = i + 2)
                     ChkSum += getByte(PacketData, i);
-                if ((byte)(ChkSum & (int)0xff) != 0)
+                if ((byte)(ChkSum & 0xff) != 0)
                     return (int)ComErrors.ERROR_BAD_CHKSUM;
             }
 
@@ -456,7 +456,7 @@ namespace Insight
             int t1 = CharToHex(buf[i + 1]);
             t <<= 4;
             t |= t1;
-            return ((int)0xff & t);
+            return (0xff & t);
         }
 
         /// <summary>
@@ -517,7 +517,7 @@ namespace Insight
                 cksum += getByte(P, i);
             // Two's complement of the byte sum. For example, a sum of 0x13 gives 0xED, and 0x13 +
             // 0xED = 0x100, which is 0 mod 256.
-            cc = (byte)(((~cksum) + 1) & (int)0xff);//negative of checksum
+            cc = (byte)(((~cksum) + 1) & 0xff);//negative of checksum
             BToAH(P, cc, n);
             P[n + 2] = (byte)ProtoChars.ETX;
         }

@@ -1167,7 +1167,7 @@ namespace Insight
 				case 2:
 					try
 					{
-						((InputField)holiday1List[count]).setData(input.ToString().Trim().Substring(1,input.Length - 4));
+						((InputField)holiday1List[count]).setData(input.Trim().Substring(1,input.Length - 4));
 					}
 					catch(Exception h) 
 					{
@@ -1189,7 +1189,7 @@ namespace Insight
 				case 4:
 					try
 					{
-						((InputField)holiday2List[count]).setData(input.ToString().Substring(1,input.Length - 4));
+						((InputField)holiday2List[count]).setData(input.Substring(1,input.Length - 4));
 					}
 					catch(Exception k)
 					{

@@ -117,7 +117,7 @@ namespace Insight
             {
                 case (0): //Unoccupied setpoint
                     // Raw 0 to 255 maps to 40 to 90, e.g. raw 255 gives 90.
-                    unoccSP = ScaleData(calcData, 0, 255, (int)40.0, (int)90.0, false);
+                    unoccSP = ScaleData(calcData, 0, 255, 40, 90, false);
                     break;
 
                 case (1):	  //current setpoint adjust

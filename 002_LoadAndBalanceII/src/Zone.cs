@@ -78,7 +78,7 @@ namespace LoadAndBalanceII
 
         private bool[] CommandJWrittenCurrently = { false, false };
         private double[] CommandJLastTimeStamp = { 0.0, 0.0 };
-        const double COMJ_OVERRIDE_SECONDS = (double)3 * 60; // 3 min * 60 secs
+        const double COMJ_OVERRIDE_SECONDS = 3 * 60; // 3 min * 60 secs
 
         private XmlWriter writer;
         #region Serial Port Instantiation
