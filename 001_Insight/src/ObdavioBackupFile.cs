@@ -192,7 +192,7 @@ namespace Insight
 
             // The image is everything after the header; for example length 1040 gives 1024 bytes.
             this.imageData = new byte[this.length - HEADER_SIZE];
-            Array.Copy(FileBytes, 16, imageData, 0, (this.length - 16));
+            Array.Copy(FileBytes, HEADER_SIZE, imageData, 0, this.length - HEADER_SIZE);
 
             if (obdavioCrc16.ComputeChecksum(this.imageData) != this.databaseCrc)
             {

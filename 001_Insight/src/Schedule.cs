@@ -1495,9 +1495,7 @@ namespace Insight
 			schedTimer.Enabled = false;
 			msgList.Clear();
 			msgCount = 0;
-            DateTime temp;
-            temp = new DateTime();
-            temp = DateTime.Now;
+            DateTime temp = DateTime.Now;
             Day.Text = temp.DayOfWeek.ToString();
             currTime.Text = temp.Hour.ToString() + ":" + temp.Minute.ToString() + ":" + temp.Second.ToString();
             string hour = (temp.Hour + 32768).ToString("X");
