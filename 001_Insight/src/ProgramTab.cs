@@ -424,18 +424,18 @@ namespace Insight
             rspList.Clear();
             msgCount = 0;
             var maxSerialOpenAttempts = 100;
-            var portOpen = false;
+            var portClosed = false;
             if (!serialPort1.IsOpen)
             {
                 for (int i = 0; i < maxSerialOpenAttempts; ++i)
                 {
-                    // reOpenPortSuccess is inverted here, so the loop breaks on the first success,
-                    // and portOpen being true means every attempt failed.
-                    portOpen = !IForm.reOpenPortSuccess(serialPort1, 10);
-                    if (!portOpen)
+                    // The loop breaks on the first success, so portClosed being true means every
+                    // attempt failed.
+                    portClosed = !IForm.reOpenPortSuccess(serialPort1, 10);
+                    if (!portClosed)
                         break;
                 }
-                if (portOpen)
+                if (portClosed)
                     return;
             }
 
