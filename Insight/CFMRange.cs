@@ -30,7 +30,7 @@ namespace Insight
         //opening the range for the CFM types
         public CFMRange(int rlow, int rhigh,
             string shapec, int shapep,
-            int circl, int circh, string decc, int decp,
+            int circl, int circh, string diamc, int diamp,
             string lenc, int lenp, string widc, int widp,
             string kc, int kp,
             string jc, int jp)
@@ -41,8 +41,8 @@ namespace Insight
             ShapePos = shapep;
             CircLow = circl;
             CircHigh = circh;
-            DiamCmnd = decc;
-            DiamPos = decp;
+            DiamCmnd = diamc;
+            DiamPos = diamp;
             LenCmnd = lenc;
             LenPos = lenp;
             WidCmnd = widc;

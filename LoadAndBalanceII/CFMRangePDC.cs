@@ -18,11 +18,7 @@ namespace LoadAndBalanceII {
         public CFMRangePDC(int rlow, int rhigh, string shapec, int shapep, int circl, int circh, string diamCmd, int diamPos, string lenc, int lenp, string widc, int widp, string kc, int kp) : this(rlow, rhigh, shapec, shapep, circl, circh, diamCmd, diamPos, lenc, lenp, widc, widp, kc, kp, "", 0) {
         }
 
-        /// <summary>
-        /// The ninth and tenth arguments are the diameter command and position despite their
-        /// parameter names.
-        /// </summary>
-        public CFMRangePDC(int rlow, int rhigh, string shapec, int shapep, int circl, int circh, string decc, int decp, string lenc, int lenp, string widc, int widp, string kc, int kp, string jc, int jp) {
+        public CFMRangePDC(int rlow, int rhigh, string shapec, int shapep, int circl, int circh, string diamc, int diamp, string lenc, int lenp, string widc, int widp, string kc, int kp, string jc, int jp) {
             Type = ModifierType.CFMRange;
             pointTable = null;
             Min = rlow;
@@ -31,8 +27,8 @@ namespace LoadAndBalanceII {
             this.shapePos = shapep;
             this.circLow = circl;
             this.circHigh = circh;
-            this.diamCmnd = decc;
-            this.diamPos = decp;
+            this.diamCmnd = diamc;
+            this.diamPos = diamp;
             this.lenCmnd = lenc;
             this.lenPos = lenp;
             this.widthCmnd = widc;
