@@ -392,30 +392,30 @@ namespace Insight
                 {
                     try
                     {
-                    Parameter p = ((Parameter)ParamBox.SelectedItem);
-                    Position posParam = p.getPositionList()[i];
+                        Parameter p = ((Parameter)ParamBox.SelectedItem);
+                        Position posParam = p.getPositionList()[i];
 
-                    string msg = "";
+                        string msg = "";
 
-                    // The extended framing is also used when the selected name contains "1".
-                    // processEPResponse uses the same test to show the reply as an integer instead
-                    // of a float.
-                    if (p.isEP() || ParamBox.Text.Contains("1"))
-                    {
-                        // The new data is the raw box text, not the scaled entry, which only feeds
-                        // the raw box through inBox_TextChanged.
-                        msg = controllerAddress + p + InstanceBox.Text + format.getValue(posParam.getNumber()).Substring(2) + inBoxRaw[i].Text;
-                        SerialMode = 6;
-                    }
-                    else
-                    {
-                        msg = controllerAddress + p + format.getValue(posParam.getNumber()) + inBoxRaw[i].Text;
-                    }
+                        // The extended framing is also used when the selected name contains "1".
+                        // processEPResponse uses the same test to show the reply as an integer instead
+                        // of a float.
+                        if (p.isEP() || ParamBox.Text.Contains("1"))
+                        {
+                            // The new data is the raw box text, not the scaled entry, which only feeds
+                            // the raw box through inBox_TextChanged.
+                            msg = controllerAddress + p + InstanceBox.Text + format.getValue(posParam.getNumber()).Substring(2) + inBoxRaw[i].Text;
+                            SerialMode = 6;
+                        }
+                        else
+                        {
+                            msg = controllerAddress + p + format.getValue(posParam.getNumber()) + inBoxRaw[i].Text;
+                        }
 
-                    //Send message as ">00" + parameter + position + new data + "\r"
-                    //ex. ">00T01005E00" or ">00T0102F0CF0"
-                    //ex. ">00TA8002EDD668000
-                    msgList.Add(">" + msg + format.getCheckSum(msg));
+                        //Send message as ">00" + parameter + position + new data + "\r"
+                        //ex. ">00T01005E00" or ">00T0102F0CF0"
+                        //ex. ">00TA8002EDD668000
+                        msgList.Add(">" + msg + format.getCheckSum(msg));
                     }
                     catch (Exception)
                     {
