@@ -161,12 +161,7 @@ namespace LoadAndBalanceII {
             // monitor table or the header, plus 12 pixels of padding.
             int targetWidth = Math.Max(monitorPanel.Width, moveBtn.Width + nameCheck.Width) + 12;
             if (this.Width != targetWidth) {
-                if (monitorPanel.Width > (moveBtn.Width + nameCheck.Width)) {
-                    this.Width = monitorPanel.Width + 12;
-                }
-                else {
-                    this.Width = nameCheck.Width + moveBtn.Width + 12;
-                }
+                this.Width = targetWidth;
                 this.Height = monitorPanel.Height + nameCheck.Height + 12;
                 monitorPanel.ResumeLayout();
 
