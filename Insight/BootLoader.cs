@@ -1119,6 +1119,7 @@ namespace Insight
             this.clearBtn.Text = "Clear";
             this.clearBtn.UseVisualStyleBackColor = true;
             this.clearBtn.Click += new System.EventHandler(this.clearBtn_Click);
+            this.Controls.Add(this.clearBtn);
             // 
             // richTextBox1
             // 
@@ -1138,6 +1139,7 @@ namespace Insight
             this.eraseBtn.Text = "Erase All";
             this.eraseBtn.UseVisualStyleBackColor = true;
             this.eraseBtn.Click += new System.EventHandler(this.eraseBtn_Click);
+            this.Controls.Add(this.eraseBtn);
             // 
             // prgrmBtn
             // 
@@ -1148,6 +1150,7 @@ namespace Insight
             this.prgrmBtn.Text = "Program";
             this.prgrmBtn.UseVisualStyleBackColor = true;
             this.prgrmBtn.Click += new System.EventHandler(this.prgrmBtn_Click);
+            this.Controls.Add(this.prgrmBtn);
             // 
             // execProgBtn
             // 
@@ -1158,6 +1161,7 @@ namespace Insight
             this.execProgBtn.Text = "Execute user prog";
             this.execProgBtn.UseVisualStyleBackColor = true;
             this.execProgBtn.Click += new System.EventHandler(this.execProgBtn_Click);
+            this.Controls.Add(this.execProgBtn);
             // 
             // label3
             // 

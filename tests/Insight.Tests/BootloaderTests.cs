@@ -50,6 +50,12 @@ namespace Insight.Tests
                 port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
                 Assert.Equal("A" + string.Concat(across.Select(b => b.ToString("X2"))), port.ReadTo("\r").Substring(0, 33));
 
+                // Erase All, from its button under the file's text, blanks program memory.
+                ((Button)Bench.All(tab).Single(c => c.Name == "eraseBtn")).PerformClick();
+                Assert.Equal("Erasing Success", status.Text);
+                port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
+                Assert.Equal("A" + new string('F', 32), port.ReadTo("\r").Substring(0, 33));
+
                 ((Button)Bench.All(tab).Single(c => c.Name == "resetBtn")).PerformClick();
                 Assert.Equal("Reset Success", status.Text);
                 bench.Answer = DialogResult.Yes;
