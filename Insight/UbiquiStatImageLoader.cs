@@ -312,15 +312,14 @@ namespace Insight
               ObdavioBACnetObjectInstance.SRVBN_OBJINST_USER_IMAGE_FILE,
               chunkSize, imageFile.FileBytes(), worker
             );
-            // Runs even if the transfer was cancelled part way, because the cancel is checked only
-            // afterwards.
-            SetImageMode(UbiquiStatImageMode.CUSTOM);
-
+            // A transfer cancelled part way returns before the custom image mode is set.
             if (worker.CancellationPending)
             {
                 Args.Cancel = true;
                 return;
             }
+
+            SetImageMode(UbiquiStatImageMode.CUSTOM);
         }   //Back Ground worker method
 
         /// <summary>

@@ -122,6 +122,25 @@ namespace Insight.Tests
                 Click(bench, tab, "refreshButton");
                 bench.Pump(() => custom.Enabled);
                 Assert.True(((RadioButton)Bench.All(tab).Single(c => c.Name == "ModeNone_radioButton")).Checked);
+
+                // An upload cancelled part way leaves the custom image mode off.
+                var noise = new System.Drawing.Bitmap(172, 45);
+                var random = new System.Random(1);
+                for (int x = 0; x < 172; x++)
+                    for (int y = 0; y < 45; y++)
+                        noise.SetPixel(x, y, System.Drawing.Color.FromArgb(random.Next()));
+                noise.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+                custom.PerformClick();
+                bench.FileToChoose = image;
+                Click(bench, tab, "fileBrowseButton");
+                Click(bench, tab, "startCancelButton");
+                var progress = (ProgressBar)Bench.All(tab).Single(c => c.Name == "upgradeProgressBar");
+                bench.Pump(() => progress.Value > 0);
+                Click(bench, tab, "startCancelButton");
+                bench.Pump(() => message.Text == "Transfer Cancelled.");
+                Click(bench, tab, "refreshButton");
+                bench.Pump(() => custom.Enabled);
+                Assert.True(((RadioButton)Bench.All(tab).Single(c => c.Name == "ModeNone_radioButton")).Checked);
             }
         }
     
