@@ -405,9 +405,7 @@ namespace LoadAndBalanceII
         {
             get
             {
-                double percent = ((DataPoint)dataTable[ai4Key]).Data;
-
-                return percentToMilliAmp(percent);
+                return ((DataPoint)dataTable[ai4Key]).Data;
             }
         }
 

@@ -117,6 +117,7 @@ namespace LoadAndBalanceII.Tests
                 var zone = StartZone(bench, window, "COM5:243:SZ2182:310");
                 // With the remote setpoint on (S 10), AI4 shows its own input in °F.
                 bench.Pump(() => Bench.All(zone.getControllerList().Single()).Any(c => c.Text == "59.2 °F"));
+                Assert.Equal(59.2, ((SZ2182)zone.getControllerList().Single()).AI4Value);
                 Override(bench, zone, ControllerType.SZ2182, ovrd =>
                 {
                     Field<CheckBox>(ovrd, "fanCheck").Checked = true;
