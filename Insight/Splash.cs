@@ -75,7 +75,7 @@ namespace Insight
             {
                 try
                 {
-                    Uri dsUpdateFile = new Uri("http://updates.example/insight/DataSheets/DS.zip");
+                    Uri dsUpdateFile = new Uri("https://updates.example/insight/DataSheets/DS.zip");
                     webclient.DownloadFileAsync(dsUpdateFile, dsLoc + "\\DS.zip");
 
                     while (webclient.IsBusy && timeOut < maxTimeOut)
@@ -115,7 +115,7 @@ namespace Insight
             {
                 try
                 {
-                    Uri protoUpdateFile = new Uri("http://updates.example/insight/Protocol/Protocol.zip");
+                    Uri protoUpdateFile = new Uri("https://updates.example/insight/Protocol/Protocol.zip");
                     webclient.DownloadFileAsync(protoUpdateFile, protoLoc + "\\Protocol.zip");
                     while (webclient.IsBusy && timeOut < maxTimeOut)
                     {
