@@ -17,6 +17,17 @@ namespace Insight.Tests
             return ":" + string.Concat(bytes.Select(b => b.ToString("X2"))) + ((byte)-bytes.Sum(b => b)).ToString("X2");
         }
 
+        /// <summary>
+        /// Program memory read back with the bootloader's read command (0): the reply's "A" and
+        /// the bytes in hex, without the reply's checksum.
+        /// </summary>
+        private static string ReadBack(SerialPort port, int address, int count)
+        {
+            byte[] read = { 0xF3, 0, 0, (byte)(address >> 8), (byte)address, (byte)count };
+            port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
+            return port.ReadTo("\r").Substring(0, 1 + 2 * count);
+        }
+
         [Fact]
         public void EraseAndProgramPutsTheHexFileInProgramMemory()
         {
@@ -41,20 +52,14 @@ namespace Insight.Tests
                 ((Button)Bench.All(tab).Single(c => c.Name == "eraseProgBtn")).PerformClick();
                 Assert.StartsWith("done Sent", status.Text);
 
-                // Program memory read back with the bootloader's read command (0).
                 var port = (SerialPort)typeof(IForm).GetField("serialPort1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bench.Form);
-                byte[] read = { 0xF3, 0, 0, 0x04, 0x00, 32 };
-                port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
-                Assert.Equal("A" + string.Concat(data.Select(b => b.ToString("X2"))), port.ReadTo("\r").Substring(0, 65));
-                read = new byte[] { 0xF3, 0, 0, 0x04, 0x78, 16 };
-                port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
-                Assert.Equal("A" + string.Concat(across.Select(b => b.ToString("X2"))), port.ReadTo("\r").Substring(0, 33));
+                Assert.Equal("A" + string.Concat(data.Select(b => b.ToString("X2"))), ReadBack(port, 0x400, 32));
+                Assert.Equal("A" + string.Concat(across.Select(b => b.ToString("X2"))), ReadBack(port, 0x478, 16));
 
                 // Erase All, from its button under the file's text, blanks program memory.
                 ((Button)Bench.All(tab).Single(c => c.Name == "eraseBtn")).PerformClick();
                 Assert.Equal("Erasing Success", status.Text);
-                port.Write(">" + string.Concat(read.Select(b => b.ToString("X2"))) + ((byte)-read.Sum(b => b)).ToString("X2") + "\r");
-                Assert.Equal("A" + new string('F', 32), port.ReadTo("\r").Substring(0, 33));
+                Assert.Equal("A" + new string('F', 32), ReadBack(port, 0x478, 16));
 
                 ((Button)Bench.All(tab).Single(c => c.Name == "resetBtn")).PerformClick();
                 Assert.Equal("Reset Success", status.Text);
