@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -16,6 +17,18 @@ namespace Insight.Tests
             return Directory.GetDirectories("/proc").Where(d => File.Exists(Path.Combine(d, "cmdline"))
                 && File.ReadAllText(Path.Combine(d, "cmdline")).Contains(program))
                 .Select(d => Process.GetProcessById(int.Parse(Path.GetFileName(d)))).ToArray();
+        }
+
+        /// <summary>
+        /// Waits up to ten seconds for the named program to run: a started process shows the
+        /// test host's command line until it has closed its inherited handles and loaded the program.
+        /// </summary>
+        private static Process[] Started(string program)
+        {
+            Process[] running;
+            for (var watch = Stopwatch.StartNew(); (running = Running(program)).Length == 0 && watch.ElapsedMilliseconds < 10000; )
+                Thread.Sleep(100);
+            return running;
         }
 
         [Fact]
@@ -38,8 +51,8 @@ namespace Insight.Tests
                 bench.Menu("installFTDIDriverToolStripMenuItem").PerformClick();
                 try
                 {
-                    Assert.NotEmpty(Running("UpdateInsight.exe"));
-                    Assert.NotEmpty(Running("CDM20814_Setup.exe"));
+                    Assert.NotEmpty(Started("UpdateInsight.exe"));
+                    Assert.NotEmpty(Started("CDM20814_Setup.exe"));
                     Assert.Equal(2, bench.Messages.Count);
                 }
                 finally
