@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,18 +16,6 @@ namespace Insight.Tests
             return Directory.GetDirectories("/proc").Where(d => File.Exists(Path.Combine(d, "cmdline"))
                 && File.ReadAllText(Path.Combine(d, "cmdline")).Contains(program))
                 .Select(d => Process.GetProcessById(int.Parse(Path.GetFileName(d)))).ToArray();
-        }
-
-        /// <summary>
-        /// Waits up to ten seconds for the named program to run: a started process shows the
-        /// test host's command line until it has closed its inherited handles and loaded the program.
-        /// </summary>
-        private static Process[] Started(string program)
-        {
-            Process[] running;
-            for (var watch = Stopwatch.StartNew(); (running = Running(program)).Length == 0 && watch.ElapsedMilliseconds < 10000; )
-                Thread.Sleep(100);
-            return running;
         }
 
         [Fact]
@@ -51,8 +38,10 @@ namespace Insight.Tests
                 bench.Menu("installFTDIDriverToolStripMenuItem").PerformClick();
                 try
                 {
-                    Assert.NotEmpty(Started("UpdateInsight.exe"));
-                    Assert.NotEmpty(Started("CDM20814_Setup.exe"));
+                    // A started process shows the test host's command line until it has loaded its program.
+                    bench.Pump(() => Running("UpdateInsight.exe").Any() && Running("CDM20814_Setup.exe").Any());
+                    Assert.NotEmpty(Running("UpdateInsight.exe"));
+                    Assert.NotEmpty(Running("CDM20814_Setup.exe"));
                     Assert.Equal(2, bench.Messages.Count);
                 }
                 finally
